@@ -1,0 +1,24 @@
+using System;
+using UnityEngine;
+using UnityEngine.Playables;
+
+[Serializable]
+public class ParticleEffectAsset : PlayableAsset
+{
+    [SerializeField, Min(1)] private float multiply = 1.0f;
+    [SerializeField] private EffectColorSetting colorSetting;
+
+    public override Playable CreatePlayable(PlayableGraph graph, GameObject owner)
+    {
+        var playable = ScriptPlayable<ParticleEffectBehaviour>.Create(graph);
+        var behavior = playable.GetBehaviour();
+        if (colorSetting != null)
+        {
+            behavior.MainColor = colorSetting.OverColor;
+            behavior.EmissionColor = colorSetting.EmissionColor;
+            behavior.Multiply = multiply;
+        }
+
+        return playable;
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GadgetTypeManager : MonoBehaviour
+{
+    public static InputGadgetType type;
+}

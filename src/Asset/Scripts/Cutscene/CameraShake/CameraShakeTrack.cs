@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.Playables;
+using UnityEngine.Timeline;
+
+
+[TrackClipType(typeof(CameraShakeAsset))]
+[TrackBindingType(typeof(CameraController))]
+public class CameraShakeTrack : TrackAsset
+{
+
+}

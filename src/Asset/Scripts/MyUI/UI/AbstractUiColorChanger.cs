@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public abstract class AbstractUiColorChanger : MonoBehaviour
+{
+    public abstract void ColorChange(Color color);
+}

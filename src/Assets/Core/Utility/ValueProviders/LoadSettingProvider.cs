@@ -1,0 +1,4 @@
+public class LoadSettingProvider
+{
+    public static bool isLoadable = true;
+}

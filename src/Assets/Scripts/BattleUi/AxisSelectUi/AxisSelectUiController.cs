@@ -1,0 +1,6 @@
+using UniRx;
+using UnityEngine;
+
+public class AxisSelectUiController : MonoBehaviour
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Field
+{
+    public static class BeforeFieldDataProvider
+    {
+        public static BeforeFieldData data;
+    }
+}

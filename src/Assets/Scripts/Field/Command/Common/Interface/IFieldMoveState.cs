@@ -1,0 +1,7 @@
+namespace Field
+{
+    public interface IFieldMoveState
+    {
+        void Update();
+    }
+}

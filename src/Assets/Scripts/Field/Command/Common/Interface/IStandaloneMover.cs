@@ -1,0 +1,7 @@
+namespace Field
+{
+    public interface IStandaloneMover
+    {
+        void changeState(IFieldMoveState nextState);
+    }
+}

@@ -1,0 +1,12 @@
+namespace Field
+{
+    public enum MenuType
+    {
+        Init,
+        Item,
+        Skill,
+        Collect,
+        Application,
+        Setting
+    }
+}

@@ -1,0 +1,10 @@
+namespace Field
+{
+    public enum SentenceCategory
+    {
+        MySelfTalking,
+        PlayerTalking,
+        Event,
+        InadaTalking,
+    }
+}

@@ -1,0 +1,12 @@
+namespace Field.Event
+{
+    public enum EventCategory
+    {
+        Talk,
+        Move,
+        CutScene,
+        Encount,
+        FlagChange,
+        Shop
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Field.Event
+{
+    public interface IEventData
+    {
+        EventCategory Category { get; }
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace Field.Event
+{
+    public interface IHitEventTrigger
+    {
+        bool IsHittable { get; }
+        IEventData[] EventDatas { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Menu
+{
+    public interface IPreviewMenu
+    {
+        void Preview();
+    }
+}

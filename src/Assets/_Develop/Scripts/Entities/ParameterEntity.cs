@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ParameterEntity
+{
+    public int Value { get; private set; }
+
+    public ParameterEntity(int defaultValue)
+    {
+        Value = defaultValue;
+    }
+}
