@@ -60,5 +60,5 @@ public class SkillContainer
         }
     }
 
-    public bool IsInstalled(int id) => PossessionSkillIds.Contains(id);
+    public bool IsInstalled(int id) => InstalledSkillIds.Contains(id);
 }

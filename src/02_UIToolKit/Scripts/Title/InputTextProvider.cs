@@ -20,12 +20,12 @@ public class InputTextProvider : MonoBehaviour
 
     public void DicisionTargetType(InputGadgetType targetType)
     {
-        targetData = targetType == InputGadgetType.Keyborad ? keyboradData : controllerData;
+        targetData = targetType == InputGadgetType.Keyboard ? keyboradData : controllerData;
     }
 
     public string Provide(InputGadgetType gadgetType, InputType type)
     {
-        var targetData = gadgetType == InputGadgetType.Keyborad ? keyboradData : controllerData;
+        var targetData = gadgetType == InputGadgetType.Keyboard ? keyboradData : controllerData;
 
         return targetData.Header + "『" + targetData.TextPerInputType[type] + "』";
     }

@@ -19,5 +19,5 @@ public class ParryFailAction : IAction
 
     public string InformText => "パリィ失敗";
 
-    public string DefaultResultText => SkillEffectResultGenerator.Result(effect);
+    public string DefaultResultText => SkillEffectResultGenerator.Result(new[] { effect });
 }

@@ -19,13 +19,13 @@ public class BGMPlayer : SingletonMonoBehaviour<BGMPlayer>
     private string currentbBgmKey;
     private float volumeOffset;
 
-    public void Play(string bgmKey, float fadeTime = 1, bool isFractual = false)
+    public void Play(string bgmKey, float fadeTime = 1, bool isFractual = false, float volume = 1)
     {
         var targetSoundData = soundDatas.FirstOrDefault(data => data.DataKey == bgmKey);
         if (targetSoundData == null) { return; }
         currentbBgmKey = bgmKey;
         this.isFractual = isFractual;
-        volumeOffset = targetSoundData.VolumeOffset;
+        volumeOffset = 1 - (1 - targetSoundData.VolumeOffset) * volume;
 
         if (playingSource == null)
         {

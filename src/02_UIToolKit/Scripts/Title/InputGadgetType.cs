@@ -1,0 +1,6 @@
+//入力機器の種類
+public enum InputGadgetType
+{
+    Keyboard,
+    Controller,
+}

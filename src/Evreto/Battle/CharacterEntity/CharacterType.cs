@@ -1,0 +1,9 @@
+/// <summary>
+/// キャラクターの種類
+/// </summary>
+public enum CharacterType
+{
+    Player,
+    Enemy,
+    Invalid,
+}

@@ -1,0 +1,7 @@
+//変化させるパラメータの種類（データの番号順）
+public enum ParameterType
+{
+    Power,
+    Defence,
+    Speed,
+}

@@ -1,0 +1,7 @@
+//スキル効果の種類（データの番号順）
+public enum SkillEffectType
+{
+    Attack,
+    ParameterChange,
+    Heal,
+}
