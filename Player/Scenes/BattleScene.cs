@@ -1,0 +1,7 @@
+// The Battle scene, as its Unity scene file would hold it.
+public static partial class Scenes
+{
+    public static void Battle()
+    {
+    }
+}

@@ -1,0 +1,70 @@
+// The Title scene, as its Unity scene file would hold it.
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    public static void Title()
+    {
+        Audio("Title");
+        var input = Input();
+        var fade = Fade();
+        var canvas = SceneKit.Make("Canvas").transform;
+
+        var inputText = SceneKit.Add<InputTextProvider>(SceneKit.Make("InputTextProvider"),
+            "keyboradData", SceneKit.Asset<InputTextData>("InputTextKeyboard.json"),
+            "controllerData", SceneKit.Asset<InputTextData>("InputTextController.json"));
+
+        var checkWindow = SceneKit.Make("InitializeCheckWindow", canvas).AddComponent<RectTransform>();
+        Text("InitializeCheckText", checkWindow, "セーブデータを消して最初から始めますか？");
+        var signs = new object[] { CheckSign("No", checkWindow, "いいえ"), CheckSign("Yes", checkWindow, "はい") };
+        var creditWindow = SceneKit.Make("CreditWindow", canvas).AddComponent<RectTransform>();
+        Text("CreditText", creditWindow, "Evreto\n企画・プログラム・グラフィック・サウンド：Evreto制作チーム\nUnity / UniRx / DOTween");
+
+        var viewer = SceneKit.Add<TitleUiViewer>(SceneKit.Make("TitleUiViewer", canvas),
+            "gameStartText", Text("GameStartText", canvas),
+            "inputTextProvider", inputText,
+            "commandDisplay", StepDisplay("CommandText", canvas),
+            "reStartText", "つづきから", "initStartText", "はじめから", "resetStartText", "さいしょから",
+            "creditText", "クレジット", "gameEndText", "ゲーム終了",
+            "initializeCheckWindow", checkWindow, "initializeCheckSign", signs, "creditWindow", creditWindow);
+
+        var load = SceneKit.Make("SceneLoad", canvas);
+        var loader = SceneKit.Add<SceneLoadController>(load, "loadSceneName", "Field",
+            "loadAmountView", SceneKit.Make("LoadAmount", load.transform).AddComponent<Image>(),
+            "loadTextDisplay", StepDisplay("LoadText", load.transform),
+            "loadingText", "ロード中", "loadedText", "ロード完了");
+
+        var cell = SceneKit.Make("TitleCell");
+        var parameter = Values(cell.AddComponent<CutCellParameter>(), "TitleCellParameter.json");
+        SceneKit.Add<CellParameterProvider>(cell, "rend", cell.AddComponent<Renderer>(), "shader", Shader.Find("Custom/Cell"),
+            "gaussianBlurMaterial", new Material(Shader.Find("Custom/GaussianBlur")));
+
+        SceneKit.Add<GameInitializer>(SceneKit.Make("GameInitializer"), "inputReceiver", input, "fadeManager", fade,
+            "titleMenuUiViewer", viewer, "titleCellColor", new Color(0.35f, 0.4f, 0.5f, 1f), "cellParamter", parameter,
+            "sceneLoadController", loader);
+    }
+
+    /// <summary>A TextStepDisplay with its Text on one object.</summary>
+    public static TextStepDisplay StepDisplay(string name, Transform parent, float intervalOfChar = 0.1f)
+    {
+        var text = Text(name, parent);
+        return SceneKit.Add<TextStepDisplay>(text.gameObject, "displayText", text, "intervalOfChar", intervalOfChar);
+    }
+
+    /// <summary>A selection sign of the initialize check: its label and the Image that fills while it is selected.</summary>
+    static UiImageFiller CheckSign(string name, Transform parent, string label)
+    {
+        var sign = SceneKit.Make(name, parent);
+        Text(name + "Text", sign.transform, label);
+        return SceneKit.Add<UiImageFiller>(sign, "image", sign.AddComponent<Image>());
+    }
+
+    /// <summary>A component's serialized values read from a data file, as the scene file holds them.</summary>
+    static T Values<T>(T component, string file) where T : Component
+    {
+        JsonUtility.FromJsonOverwrite(File.ReadAllText(Path.Combine(SceneKit.DataFolder, file)), component);
+        return component;
+    }
+}
