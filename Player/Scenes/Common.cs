@@ -6,13 +6,14 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    /// <summary>BGMPlayer with a clip for each key (loops of a minute), and SoundEffectPlayer with every sound effect.</summary>
+    /// <summary>BGMPlayer with a looping clip for each key, and SoundEffectPlayer with every sound effect.</summary>
     public static void Audio(params string[] bgmKeys)
     {
         var bgm = SceneKit.Make("BGMPlayer");
         var sounds = bgmKeys.Select(key => Sound(key, 60f)).ToArray();
-        SceneKit.Add<BGMPlayer>(bgm, "soundDatas", sounds,
-            "bgmSource1", bgm.AddComponent<AudioSource>(), "bgmSource2", bgm.AddComponent<AudioSource>());
+        var sources = new[] { bgm.AddComponent<AudioSource>(), bgm.AddComponent<AudioSource>() };
+        foreach (var source in sources) source.loop = true;
+        SceneKit.Add<BGMPlayer>(bgm, "soundDatas", sounds, "bgmSource1", sources[0], "bgmSource2", sources[1]);
 
         var se = SceneKit.Make("SoundEffectPlayer");
         var database = SceneKit.Asset<SoundEffectDatabase>("SoundEffectDatabase.json");

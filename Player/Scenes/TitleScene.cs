@@ -16,6 +16,8 @@ public static partial class Scenes
             "keyboradData", SceneKit.Asset<InputTextData>("InputTextKeyboard.json"),
             "controllerData", SceneKit.Asset<InputTextData>("InputTextController.json"));
 
+        var startText = Text("GameStartText", canvas);
+        var commandDisplay = StepDisplay("CommandText", canvas);
         var checkWindow = SceneKit.Make("InitializeCheckWindow", canvas).AddComponent<RectTransform>();
         Text("InitializeCheckText", checkWindow, "セーブデータを消して最初から始めますか？");
         var signs = new object[] { CheckSign("No", checkWindow, "いいえ"), CheckSign("Yes", checkWindow, "はい") };
@@ -23,9 +25,9 @@ public static partial class Scenes
         Text("CreditText", creditWindow, "Evreto\n企画・プログラム・グラフィック・サウンド：Evreto制作チーム\nUnity / UniRx / DOTween");
 
         var viewer = SceneKit.Add<TitleUiViewer>(SceneKit.Make("TitleUiViewer", canvas),
-            "gameStartText", Text("GameStartText", canvas),
+            "gameStartText", startText,
             "inputTextProvider", inputText,
-            "commandDisplay", StepDisplay("CommandText", canvas),
+            "commandDisplay", commandDisplay,
             "reStartText", "つづきから", "initStartText", "はじめから", "resetStartText", "さいしょから",
             "creditText", "クレジット", "gameEndText", "ゲーム終了",
             "initializeCheckWindow", checkWindow, "initializeCheckSign", signs, "creditWindow", creditWindow);

@@ -1,0 +1,173 @@
+// The title job through the Player's own Title builder and frame loop, and the rules it rests on:
+// rich-text stepping, input names in sentences, BGM cross-fade and looping sound effects.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[Collection("Engine")]
+public class TitleSceneTests : IDisposable
+{
+    readonly string dataPath = Path.Combine(Path.GetTempPath(), "evreto-title-" + Guid.NewGuid().ToString("N"));
+    readonly string formerDataPath = Environment.GetEnvironmentVariable("EVRETO_DATA_PATH");
+    readonly Action<string> formerPrint = Engine.Print;
+    readonly List<string> lines = new();
+
+    public TitleSceneTests()
+    {
+        Environment.SetEnvironmentVariable("EVRETO_DATA_PATH", dataPath);
+        Engine.Reset();
+        Engine.Print = lines.Add;
+        LoadSettingProvider.isLoadable = true;
+        GadgetTypeManager.type = InputGadgetType.Keyboard;
+    }
+
+    public void Dispose()
+    {
+        Engine.Print = formerPrint;
+        Environment.SetEnvironmentVariable("EVRETO_DATA_PATH", formerDataPath);
+        if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
+        Assert.DoesNotContain(lines, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
+    }
+
+    static string Shown(string name) => UnityEngine.Object.FindObjectsOfType<Text>().First(t => t.gameObject.name == name).text;
+
+    // The title as the program runs it, up to its menu; the Field load itself stands for the Field scene.
+    void OpenTitleMenu()
+    {
+        Scenes.Register();
+        Engine.RegisterScene("Field", () => { });
+        Engine.LoadScene("Title");
+        Engine.RunSeconds(1);
+        Assert.Contains("『Enter』", Shown("GameStartText"));
+        Program.Execute("press Decision_Keyboard");
+        Engine.RunSeconds(0.2f);
+    }
+
+    [Fact]
+    public void NewGameWithoutSaveReachesTheFieldLoad()
+    {
+        OpenTitleMenu();
+        Assert.Equal("<b>はじめから</b>\nクレジット\nゲーム終了", Shown("CommandText"));
+
+        Program.Execute("press Decision");
+        Engine.RunSeconds(0.8f);
+        Assert.StartsWith("『ロ", Shown("LoadText"));
+        Engine.RunSeconds(2);
+        Assert.Equal("Field", Engine.CurrentScene);
+        Assert.Contains("[Scene] Field", lines);
+    }
+
+    [Fact]
+    public void WithASaveContinueIsOfferedFirst()
+    {
+        File.WriteAllText(SaveData.SaveDataDirectory.SaveSettingPath, JsonUtility.ToJson(new SaveDataSetting()));
+        OpenTitleMenu();
+        Assert.Equal("<b>つづきから</b>\nさいしょから\nクレジット\nゲーム終了", Shown("CommandText"));
+
+        Program.Execute("press Down");
+        Assert.Equal("つづきから\n<b>さいしょから</b>\nクレジット\nゲーム終了", Shown("CommandText"));
+    }
+
+    [Fact]
+    public void EndFadesOutAndQuits()
+    {
+        OpenTitleMenu();
+        Program.Execute("press Up");
+        Assert.Equal("はじめから\nクレジット\n<b>ゲーム終了</b>", Shown("CommandText"));
+        Program.Execute("press Decision");
+        Engine.RunSeconds(0.6f);
+        Assert.True(Engine.QuitRequested);
+    }
+
+    [Fact]
+    public void TextStepDisplayNeverShowsAHalfWrittenTagAndSkipCompletes()
+    {
+        const string sentence = "<color=red>赤い</color>文字と<b>太字</b>と<size=40>大きな</size>文";
+        var text = SceneKit.Make("Step").AddComponent<Text>();
+        var display = SceneKit.Add<TextStepDisplay>(text.gameObject, "displayText", text, "intervalOfChar", 0.02f);
+        bool called = false;
+        display.SetUp(sentence, callback: () => called = true);
+        var shown = new List<string>();
+        for (int i = 0; i < 40; i++) { Engine.Step(); shown.Add(text.text); }
+
+        Assert.Contains(shown, s => s.Length > 0 && s != sentence);
+        foreach (var s in shown)
+        {
+            // 見えるタグは文のタグそのもので、開始と終了が対になっている
+            var open = new Stack<string>();
+            foreach (Match tag in Regex.Matches(s, "<(/?)(\\w+)[^<>]*>"))
+            {
+                Assert.Contains(tag.Value, sentence);
+                if (tag.Groups[1].Value == "") open.Push(tag.Groups[2].Value);
+                else Assert.Equal(open.Pop(), tag.Groups[2].Value);
+            }
+            Assert.Empty(open);
+            Assert.DoesNotMatch("[<>]", Regex.Replace(s, "<[^<>]*>", ""));
+        }
+        Assert.False(called);
+
+        display.Skip();
+        Assert.Equal(sentence, text.text);
+        Assert.True(called);
+        Assert.True(display.IsDisplayedSentence);
+    }
+
+    [Fact]
+    public void InputTextProviderReplacesTheInputNamesOfTheGadgetInUse()
+    {
+        GadgetTypeManager.type = InputGadgetType.Controller;
+        var provider = SceneKit.Add<InputTextProvider>(SceneKit.Make("InputTextProvider"),
+            "keyboradData", SceneKit.Asset<InputTextData>("InputTextKeyboard.json"),
+            "controllerData", SceneKit.Asset<InputTextData>("InputTextController.json"));
+        Engine.Step();
+
+        Assert.Equal("コントローラー『A』で攻撃、コントローラー『RT』でスキル", provider.Replace("Decisionで攻撃、Skillでスキル"));
+        provider.DicisionTargetType(InputGadgetType.Keyboard);
+        Assert.Equal("キーボード『Esc』で戻る", provider.Replace("Cancelで戻る"));
+    }
+
+    [Fact]
+    public void BgmCrossFadesToTheNextKeyAndFadeOutReturnsTheKeyPlaying()
+    {
+        Scenes.Audio("Field", "Battle");
+        var bgm = SingletonMonoBehaviour<BGMPlayer>.Instance;
+        var sources = bgm.gameObject.GetComponents<AudioSource>();
+
+        bgm.Play("Field");
+        Engine.RunSeconds(1.1f);
+        Assert.True(sources[0].isPlaying);
+        Assert.Equal(("Field", 1f), (sources[0].clip.name, sources[0].volume));
+
+        bgm.Play("Battle");
+        Engine.RunSeconds(0.3f);
+        Assert.InRange(sources[0].volume, 0.01f, 0.99f);
+        Engine.RunSeconds(0.8f);
+        Assert.Equal(0f, sources[0].volume);
+        Assert.Equal(("Battle", 1f), (sources[1].clip.name, sources[1].volume));
+        Assert.Contains("[Sound] Battle", lines);
+
+        Assert.Equal("Battle", bgm.FadeOut(0.5f));
+        Engine.RunSeconds(0.6f);
+        Assert.False(sources[1].isPlaying);
+    }
+
+    [Fact]
+    public void LoopingSoundEffectPlaysUntilStopped()
+    {
+        Scenes.Audio();
+        var se = SingletonMonoBehaviour<SoundEffectPlayer>.Instance;
+        Func<AudioSource> looping = () => se.gameObject.GetComponents<AudioSource>().FirstOrDefault(s => s.isPlaying && s.clip.name == "SelectingSkill");
+
+        se.LoopPlay("SelectingSkill");
+        Engine.RunSeconds(2);
+        Assert.True(looping().loop);
+
+        se.LoopStop("SelectingSkill");
+        Assert.Null(looping());
+    }
+}
