@@ -49,6 +49,8 @@ namespace UnityEngine
             foreach (var t in components.OfType<Transform>().Where(t => t.parent == null && !t.gameObject.kept && !t.gameObject.asset).ToList())
                 DestroyNow(t.gameObject);
             overlaps.Clear();
+            // The replaced scene's loads still held back (allowSceneActivation false) go with it, so later loads don't stall behind them.
+            loads.RemoveAll(op => !op.allowSceneActivation);
             CurrentScene = name;
             Print("[Scene] " + name);
             // A scene's objects are all made (their fields set) before any of them gets Awake, as a scene file loads.
