@@ -93,7 +93,7 @@ public class TitleSceneTests : IDisposable
         bool called = false;
         display.SetUp(sentence, callback: () => called = true);
         var shown = new List<string>();
-        for (int i = 0; i < 40; i++) { Engine.Step(); shown.Add(text.text); }
+        for (int i = 0; i < 60; i++) { Engine.Step(); shown.Add(text.text); }
 
         Assert.Contains(shown, s => s.Length > 0 && s != sentence);
         foreach (var s in shown)
@@ -169,5 +169,23 @@ public class TitleSceneTests : IDisposable
 
         se.LoopStop("SelectingSkill");
         Assert.Null(looping());
+    }
+
+    [Fact]
+    public void CheckSceneLogsTheControllerAndStepsItsRichSentence()
+    {
+        Scenes.Register();
+        Engine.LoadScene("Check");
+        Program.Execute("press Up");
+        Assert.Contains("up", lines);
+        Assert.DoesNotContain("fire", lines);
+        Program.Execute("axis RightTrigger 1");
+        Program.Execute("wait 0.1");
+        Assert.Contains("fire", lines);
+
+        Engine.RunSeconds(3);
+        Assert.Matches("^<color=#ff8080>赤い</color>文字と<b>太字</b>、<size=40>[^<]+</size>$", Shown("RichStepText"));
+        Engine.RunSeconds(5);
+        Assert.EndsWith("</size>文字を一文字ずつ", Shown("RichStepText"));
     }
 }

@@ -149,6 +149,7 @@ public class TextStepDisplay : AbstractUiColorChanger
                 for (int j = i + 1; j < richStartTags.Count; j++)
                 {
                     if (enableText.Length < richStartTags[j].StartIndex + 1) break;
+                    if (richStartTags[j].StartIndex > richEndTags[i].StartIndex) break;
 
                     count++;
                     enableText = enableText.Insert(richStartTags[j].StartIndex, richStartTags[j].Text);
