@@ -12,30 +12,14 @@ using UnityEngine.Rendering.PostProcessing;
 using UnityEngine.UI;
 using Xunit;
 
-[Collection("Engine")]
-public class BattleSceneTests : IDisposable
+public class BattleSceneTests : EngineTest
 {
-    readonly Action<string> formerPrint = Engine.Print;
-    readonly List<string> lines = new();
-
     public BattleSceneTests()
     {
-        Engine.Reset();
-        Engine.Print = lines.Add;
         UnityEngine.Random.InitState(7);
-        GadgetTypeManager.type = InputGadgetType.Keyboard;
-        Scenes.Register();
         // The loads of the scenes that a battle ends in stand for those scenes.
         Engine.RegisterScene("Field", () => { });
         Engine.RegisterScene("Title", () => { });
-    }
-
-    public void Dispose()
-    {
-        Engine.Print = formerPrint;
-        BattleSettingDataProvider.Data = null;
-        BeforeFieldDataProvider.data = null;
-        Assert.DoesNotContain(lines, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
     }
 
     // As EncountExecutor: the providers set from the field's player and stage, then "Battle" loads.
@@ -62,7 +46,6 @@ public class BattleSceneTests : IDisposable
     }
 
     static T Find<T>(string name) where T : Component => UnityEngine.Object.FindObjectsOfType<T>().First(c => c.gameObject.name == name);
-    static string Shown(string name) => Find<Text>(name).text;
     static T Field<T>(object target, string name) =>
         (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 

@@ -13,12 +13,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-[Collection("Engine")]
-public class FieldRulesTests
+public class FieldRulesTests : EngineTest
 {
     public FieldRulesTests()
     {
-        Engine.Reset();
         SceneKit.Add<FlagManager>(SceneKit.Make("FlagManager"));
         var sounds = SceneKit.Set(ScriptableObject.CreateInstance<SoundEffectDatabase>(), "datas", new List<SoundEffectData>());
         SceneKit.Add<SoundEffectPlayer>(SceneKit.Make("SoundEffectPlayer"), "sources", new List<AudioSource>(), "database", sounds);
@@ -140,9 +138,6 @@ public class FieldRulesTests
     [Fact]
     public void SaveThenLoadRestoresPlayerStageAndFlags()
     {
-        var dataPath = Path.Combine(Path.GetTempPath(), "evreto-field-" + Guid.NewGuid().ToString("N"));
-        var formerDataPath = Environment.GetEnvironmentVariable("EVRETO_DATA_PATH");
-        Environment.SetEnvironmentVariable("EVRETO_DATA_PATH", dataPath);
         var stage = SceneKit.Add<FieldStage>(SceneKit.Make("Stage2"), "id", 2, "enemySpawners", new EnemySpawner[0], "symbolControllers", new SymbolController[0]);
         var factory = SceneKit.Add<EnemyPropFactory>(SceneKit.Make("EnemyPropFactory"));
         var stageController = SceneKit.Add<CurrentStageController>(SceneKit.Make("Stages"), "stages", new[] { stage }, "enemyPropFactory", factory);
@@ -167,8 +162,6 @@ public class FieldRulesTests
         int stageId = 0;
         var loadedObject = SceneKit.Make("LoadedPlayer");
         SaveData.LoadExecutor.Load(loadedObject.transform, ref loaded, ref stageId);
-        Directory.Delete(dataPath, true);
-        Environment.SetEnvironmentVariable("EVRETO_DATA_PATH", formerDataPath);
 
         Assert.Equal(new Vector3(1, 2, 0), loaded.Position);
         Assert.Equal(2, stageId);

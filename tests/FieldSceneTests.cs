@@ -11,34 +11,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-[Collection("Engine")]
-public class FieldSceneTests : IDisposable
+public class FieldSceneTests : EngineTest
 {
-    readonly string dataPath = Path.Combine(Path.GetTempPath(), "evreto-fieldscene-" + Guid.NewGuid().ToString("N"));
-    readonly string formerDataPath = Environment.GetEnvironmentVariable("EVRETO_DATA_PATH");
-    readonly Action<string> formerPrint = Engine.Print;
-    readonly List<string> lines = new();
-
-    public FieldSceneTests()
-    {
-        Environment.SetEnvironmentVariable("EVRETO_DATA_PATH", dataPath);
-        Engine.Reset();
-        Engine.Print = lines.Add;
-        Scenes.Register();
-        LoadSettingProvider.isLoadable = true;
-        BeforeFieldDataProvider.data = null;
-        BattleSettingDataProvider.Data = null;
-        GadgetTypeManager.type = InputGadgetType.Keyboard;
-    }
-
-    public void Dispose()
-    {
-        Engine.Print = formerPrint;
-        Environment.SetEnvironmentVariable("EVRETO_DATA_PATH", formerDataPath);
-        if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
-        Assert.DoesNotContain(lines, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
-    }
-
     static void Run(params string[] commands)
     {
         foreach (var command in commands) Program.Execute(command);
@@ -51,8 +25,6 @@ public class FieldSceneTests : IDisposable
     {
         for (int i = 0; i < sentences; i++) Run("wait 2", "press Decision");
     }
-
-    static string Shown(string name) => UnityEngine.Object.FindObjectsOfType<Text>().FirstOrDefault(t => t.gameObject.name == name)?.text;
 
     static PlayerFieldData Player => (PlayerFieldData)typeof(EventExecutor)
         .GetField("playerFieldData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(UnityEngine.Object.FindObjectOfType<EventExecutor>());

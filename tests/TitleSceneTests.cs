@@ -9,37 +9,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-[Collection("Engine")]
-public class TitleSceneTests : IDisposable
+public class TitleSceneTests : EngineTest
 {
-    readonly string dataPath = Path.Combine(Path.GetTempPath(), "evreto-title-" + Guid.NewGuid().ToString("N"));
-    readonly string formerDataPath = Environment.GetEnvironmentVariable("EVRETO_DATA_PATH");
-    readonly Action<string> formerPrint = Engine.Print;
-    readonly List<string> lines = new();
-
-    public TitleSceneTests()
-    {
-        Environment.SetEnvironmentVariable("EVRETO_DATA_PATH", dataPath);
-        Engine.Reset();
-        Engine.Print = lines.Add;
-        LoadSettingProvider.isLoadable = true;
-        GadgetTypeManager.type = InputGadgetType.Keyboard;
-    }
-
-    public void Dispose()
-    {
-        Engine.Print = formerPrint;
-        Environment.SetEnvironmentVariable("EVRETO_DATA_PATH", formerDataPath);
-        if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
-        Assert.DoesNotContain(lines, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
-    }
-
-    static string Shown(string name) => UnityEngine.Object.FindObjectsOfType<Text>().First(t => t.gameObject.name == name).text;
-
     // The title as the program runs it, up to its menu; the Field load itself stands for the Field scene.
     void OpenTitleMenu()
     {
-        Scenes.Register();
         Engine.RegisterScene("Field", () => { });
         Engine.LoadScene("Title");
         Engine.RunSeconds(1);
@@ -174,7 +148,6 @@ public class TitleSceneTests : IDisposable
     [Fact]
     public void CheckSceneLogsTheControllerAndStepsItsRichSentence()
     {
-        Scenes.Register();
         Engine.LoadScene("Check");
         Program.Execute("press Up");
         Assert.Contains("up", lines);
