@@ -7,13 +7,10 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public abstract class Tween
+    public sealed class Tweener
     {
         internal TweenCallback onComplete;
-    }
 
-    public sealed class Tweener : Tween
-    {
         internal static Tweener Start(Object target, float duration, System.Func<float> getter, System.Action<float> setter, float endValue)
         {
             var tween = new Tweener();
@@ -40,7 +37,7 @@ namespace DG.Tweening
 
     public static class TweenSettingsExtensions
     {
-        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
+        public static Tweener OnComplete(this Tweener t, TweenCallback action)
         {
             t.onComplete = action;
             return t;

@@ -24,7 +24,6 @@ namespace UniRx
     {
         readonly Rx.Subjects.Subject<T> inner = new();
 
-        public bool HasObservers => inner.HasObservers;
         public void OnNext(T value) => inner.OnNext(value);
         public void OnError(Exception error) => inner.OnError(error);
         public void OnCompleted() => inner.OnCompleted();

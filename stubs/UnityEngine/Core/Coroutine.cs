@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour owner;
         internal readonly string name;
-        internal readonly IEnumerator root;
         readonly Stack<IEnumerator> stack = new();
         internal object wait;
         internal bool done;
@@ -21,7 +20,6 @@ namespace UnityEngine
 
         internal Coroutine(IEnumerator routine, MonoBehaviour owner, string name)
         {
-            root = routine;
             this.owner = owner;
             this.name = name;
             stack.Push(routine);

@@ -84,12 +84,14 @@ namespace UnityEngine
                 Input.BeginFrame();
                 if (pendingScene != null) { var s = pendingScene; pendingScene = null; LoadNow(s); }
                 AsyncOperation.Progress();
-                foreach (var m in Behaviours()) if (!m.started && m.isActiveAndEnabled) { m.started = true; Send(m, "Start"); }
+                // One list serves the frame: what is added later in it is not started yet, so gets no Update or LateUpdate.
+                var behaviours = components.OfType<MonoBehaviour>().ToList();
+                foreach (var m in behaviours) if (!m.started && m.isActiveAndEnabled) { m.started = true; Send(m, "Start"); }
                 StepPhysics();
-                foreach (var m in Behaviours()) if (m.started && m.isActiveAndEnabled) Send(m, "Update");
+                foreach (var m in behaviours) if (m.started && m.isActiveAndEnabled) Send(m, "Update");
                 RunCoroutines(false);
                 Raise(FrameUpdate);
-                foreach (var m in Behaviours()) if (m.started && m.isActiveAndEnabled) Send(m, "LateUpdate");
+                foreach (var m in behaviours) if (m.started && m.isActiveAndEnabled) Send(m, "LateUpdate");
                 FlushDestroy();
                 Raise(FrameEnd);
                 RunCoroutines(true);
@@ -110,13 +112,16 @@ namespace UnityEngine
             Raise(Resetting);
         }
 
-        static List<MonoBehaviour> Behaviours() => components.OfType<MonoBehaviour>().ToList();
-
         static void Raise(Action e)
         {
             if (e == null) return;
-            foreach (Action a in e.GetInvocationList())
-                try { a(); } catch (Exception ex) { LogException(ex); }
+            foreach (Action a in e.GetInvocationList()) Safe(a);
+        }
+
+        // Runs the action; an exception is printed, as Unity logs it, and the caller goes on.
+        internal static void Safe(Action a)
+        {
+            try { a(); } catch (Exception e) { LogException(e); }
         }
 
         internal static void LogException(Exception e) =>
@@ -239,10 +244,10 @@ namespace UnityEngine
         // Colliders are spheres around their objects; a pair that starts to overlap gets OnTriggerEnter on both sides.
         static void StepPhysics()
         {
-            var cols = components.OfType<Collider>().Where(c => c.gameObject.activeInHierarchy).ToList();
+            var cols = Object.FindObjectsOfType<Collider>();
             var now = new HashSet<(Collider, Collider)>();
-            for (int i = 0; i < cols.Count; i++)
-                for (int j = i + 1; j < cols.Count; j++)
+            for (int i = 0; i < cols.Length; i++)
+                for (int j = i + 1; j < cols.Length; j++)
                 {
                     Collider a = cols[i], b = cols[j];
                     if (a.gameObject == b.gameObject || Vector3.Distance(a.transform.position, b.transform.position) > a.radius + b.radius) continue;

@@ -11,7 +11,6 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
         public static Vector2 zero => new(0, 0);
-        public static Vector2 one => new(1, 1);
         public float magnitude => MathF.Sqrt(x * x + y * y);
         public Vector2 normalized => magnitude > 1e-5f ? this / magnitude : zero;
 
@@ -40,7 +39,6 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0) { }
 
         public static Vector3 zero => new(0, 0, 0);
         public static Vector3 one => new(1, 1, 1);
@@ -48,7 +46,6 @@ namespace UnityEngine
         public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
 
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
         public static Vector3 Scale(Vector3 a, Vector3 b) => new(a.x * b.x, a.y * b.y, a.z * b.z);
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
@@ -113,16 +110,8 @@ namespace UnityEngine
         public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
         public static Color white => new(1, 1, 1);
-        public static Color black => new(0, 0, 0);
         public static Color gray => new(0.5f, 0.5f, 0.5f);
         public static Color cyan => new(0, 1, 1);
-        public static Color clear => new(0, 0, 0, 0);
-
-        public static Color Lerp(Color x, Color y, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
-        }
 
         public static Color operator +(Color x, Color y) => new(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
         public static Color operator -(Color x, Color y) => new(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a);
@@ -150,13 +139,11 @@ namespace UnityEngine
         public static float Min(float a, float b) => a < b ? a : b;
         public static int Min(int a, int b) => a < b ? a : b;
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
-        public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
         public static float Clamp01(float value) => Clamp(value, 0f, 1f);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
         public static float Exp(float power) => MathF.Exp(power);
         public static float Sin(float f) => MathF.Sin(f);
         public static float Cos(float f) => MathF.Cos(f);
-        public static float Atan(float f) => MathF.Atan(f);
         public static float Atan2(float y, float x) => MathF.Atan2(y, x);
         public static float Floor(float f) => MathF.Floor(f);
         public static int RoundToInt(float f) => (int)Math.Round(f);
@@ -184,11 +171,7 @@ namespace UnityEngine
     public struct Keyframe
     {
         public float time, value, inTangent, outTangent;
-        public Keyframe(float time, float value) : this(time, value, 0, 0) { }
-        public Keyframe(float time, float value, float inTangent, float outTangent)
-        {
-            this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
-        }
+        public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
     }
 
     // Keys are interpolated as Hermite curves with their tangents; outside the keys the end values hold.
@@ -198,13 +181,7 @@ namespace UnityEngine
         [SerializeField] Keyframe[] m_Curve = new Keyframe[0];
 
         public AnimationCurve() { }
-        public AnimationCurve(params Keyframe[] keys) => this.keys = keys;
-
-        public Keyframe[] keys
-        {
-            get => (Keyframe[])m_Curve.Clone();
-            set => m_Curve = value.OrderBy(k => k.time).ToArray();
-        }
+        public AnimationCurve(params Keyframe[] keys) => m_Curve = keys.OrderBy(k => k.time).ToArray();
 
         public float Evaluate(float time)
         {

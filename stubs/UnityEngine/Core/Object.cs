@@ -38,10 +38,8 @@ namespace UnityEngine
             if (g is not null) g.kept = true;
         }
 
-        public static Object[] FindObjectsOfType(Type type) =>
-            Engine.components.Where(c => type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy).ToArray<Object>();
-        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
+        public static T[] FindObjectsOfType<T>() where T : Object => Engine.components.Where(c => c is T && c.gameObject.activeInHierarchy).Cast<T>().ToArray();
+        public static Object FindObjectOfType(Type type) => Engine.components.FirstOrDefault(c => type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy);
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
@@ -74,7 +72,6 @@ namespace UnityEngine
             var g = new GameObject(parent is null ? src.name + "(Clone)" : src.name);
             if (src.transform is RectTransform) g.AddComponent(typeof(RectTransform));
             g.active = parent is not null && src.activeSelf;
-            g.layer = src.layer;
             g.transform.Reparent(parent);
             map[src] = g;
             map[src.transform] = g.transform;
@@ -95,16 +92,10 @@ namespace UnityEngine
         internal bool kept, asset, active = true;
 
         public Transform transform { get; private set; }
-        public int layer { get; set; }
         public bool activeSelf => active;
         public bool activeInHierarchy => !destroyed && !asset && active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
         internal GameObject(string name, bool asset)
         {
             this.name = name;
@@ -132,8 +123,7 @@ namespace UnityEngine
         {
             if (componentType == typeof(RectTransform)) return transform as RectTransform ?? ToRectTransform();
             foreach (var r in componentType.GetCustomAttributes<RequireComponent>(true))
-                foreach (var t in r.types)
-                    if (GetComponent(t) is null) AddComponent(t);
+                if (!components.Any(r.type.IsInstanceOfType)) AddComponent(r.type);
             var c = (Component)Activator.CreateInstance(componentType, true);
             Attach(c);
             if (activeInHierarchy) Engine.Activate(c);
@@ -155,13 +145,7 @@ namespace UnityEngine
             return (RectTransform)(transform = r);
         }
 
-        public T GetComponent<T>()
-        {
-            foreach (var c in components) if (c is T t) return t;
-            return default;
-        }
-
-        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
+        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         internal IEnumerable<GameObject> Hierarchy() => transform.children.SelectMany(c => c.gameObject.Hierarchy()).Prepend(this);
@@ -173,7 +157,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
     }
 
     public class Behaviour : Component
@@ -214,8 +197,6 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(c => ReferenceEquals(c.owner, this) && c.name == methodName);
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(c => ReferenceEquals(c.owner, this) && c.root == routine);
-        public void StopCoroutine(Coroutine routine) { if (routine is not null) routine.done = true; }
         public void StopAllCoroutines() => Engine.StopCoroutines(c => ReferenceEquals(c.owner, this));
 
         bool Inactive()

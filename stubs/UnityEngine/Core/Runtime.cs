@@ -15,7 +15,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; } = Engine.FrameStep;
         public static float unscaledDeltaTime => Engine.FrameStep;
         public static float time => (float)timeD;
-        public static float unscaledTime => (float)unscaledTimeD;
 
         internal static void BeginFrame() => deltaTime = Engine.FrameStep * timeScale;
 
@@ -85,7 +84,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Engine.Print(message?.ToString() ?? "Null");
-        public static void LogWarning(object message) => Engine.Print("[Warning] " + message);
         public static void LogError(object message) => Engine.Print("[Error] " + message);
     }
 

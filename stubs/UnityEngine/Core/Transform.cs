@@ -13,20 +13,15 @@ namespace UnityEngine
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
 
-        public Transform parent
-        {
-            get => parentT;
-            set => SetParent(value);
-        }
+        public Transform parent => parentT;
 
-        public void SetParent(Transform p) => SetParent(p, true);
-
-        public void SetParent(Transform p, bool worldPositionStays)
+        // The world position and rotation stay, as in Unity.
+        public void SetParent(Transform p)
         {
             if (ReferenceEquals(p, parentT)) return;
             var (pos, rot) = (position, rotation);
             Engine.ChangeActive(gameObject, () => Reparent(p));
-            if (worldPositionStays) { position = pos; rotation = rot; }
+            position = pos; rotation = rot;
         }
 
         internal void Reparent(Transform p)

@@ -6,15 +6,10 @@ namespace UnityEngine.Rendering.PostProcessing
 {
     public class ParameterOverride<T>
     {
-        public bool overrideState;
         public T value;
 
-        /// <summary>Sets the value and marks it overridden.</summary>
-        public void Override(T x)
-        {
-            overrideState = true;
-            value = x;
-        }
+        /// <summary>Sets the value (Unity also marks it overridden).</summary>
+        public void Override(T x) => value = x;
     }
 
     public sealed class BoolParameter : ParameterOverride<bool> { }
@@ -29,26 +24,11 @@ namespace UnityEngine.Rendering.PostProcessing
     public sealed class PostProcessProfile : ScriptableObject
     {
         public List<PostProcessEffectSettings> settings = new List<PostProcessEffectSettings>();
-
-        public PostProcessEffectSettings AddSettings(PostProcessEffectSettings effect)
-        {
-            settings.Add(effect);
-            return effect;
-        }
-
-        public bool TryGetSettings<T>(out T outSetting) where T : PostProcessEffectSettings
-        {
-            outSetting = settings.Find(s => s is T) as T;
-            return outSetting != null;
-        }
     }
 
     public sealed class PostProcessVolume : MonoBehaviour
     {
         public PostProcessProfile profile { get; set; }
-        public bool isGlobal;
-        public float priority;
-        public float weight = 1f;
     }
 
     public sealed class PostProcessManager
@@ -56,15 +36,12 @@ namespace UnityEngine.Rendering.PostProcessing
         static PostProcessManager current;
         public static PostProcessManager instance => current ??= new PostProcessManager();
 
-        /// <summary>Spawns a global volume named "Quick Volume" on that layer, with a new profile holding the settings.</summary>
+        /// <summary>Spawns a volume named "Quick Volume" with a new profile holding the settings (layer and priority are not kept).</summary>
         public PostProcessVolume QuickVolume(int layer, float priority, params PostProcessEffectSettings[] settings)
         {
-            var go = new GameObject("Quick Volume") { layer = layer };
-            var volume = go.AddComponent<PostProcessVolume>();
-            volume.priority = priority;
-            volume.isGlobal = true;
+            var volume = new GameObject("Quick Volume").AddComponent<PostProcessVolume>();
             volume.profile = ScriptableObject.CreateInstance<PostProcessProfile>();
-            foreach (var s in settings) volume.profile.AddSettings(s);
+            volume.profile.settings.AddRange(settings);
             return volume;
         }
     }

@@ -45,47 +45,34 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        float duration = 5f;
-        bool loop = true;
-
         /// <summary>Playback position in seconds.</summary>
-        public float time { get; set; }
+        public float time { get; private set; }
 
-        public MainModule main => new MainModule(this);
+        public MainModule main => default;
 
-        /// <summary>Fast-forwards to t seconds (from the start when restart), wrapping when looping, clamped otherwise.</summary>
-        public void Simulate(float t, bool withChildren = true, bool restart = true)
-        {
-            float at = restart ? t : time + t;
-            time = loop ? at % duration : Mathf.Min(at, duration);
-        }
+        /// <summary>Fast-forwards to t seconds from the start, wrapping as the system loops.</summary>
+        public void Simulate(float t) => time = t % MainModule.Length;
 
-        /// <summary>Like Unity's module struct: its properties read and write the system.</summary>
+        /// <summary>Like Unity's module struct; a system here lasts 5 s and loops.</summary>
         public struct MainModule
         {
-            readonly ParticleSystem system;
-            internal MainModule(ParticleSystem system) { this.system = system; }
-            public float duration { get => system.duration; set => system.duration = value; }
-            public bool loop { get => system.loop; set => system.loop = value; }
+            internal const float Length = 5f;
+            public float duration => Length;
         }
     }
 
-    /// <summary>A camera looking along its transform's forward (+z) onto a screen of RenderImage's size.</summary>
+    /// <summary>A camera with Unity's default field of view looking along its transform's forward (+z) onto a screen of RenderImage's size.</summary>
     public class Camera : Behaviour
     {
-        public float fieldOfView { get; set; } = 60f;
-        public bool orthographic { get; set; }
-        public float orthographicSize { get; set; } = 5f;
-        public int pixelWidth => RenderImage.ScreenWidth;
-        public int pixelHeight => RenderImage.ScreenHeight;
+        const float FieldOfView = 60f;
 
         /// <summary>Pixel coordinates from the bottom left; z is the distance in front of the camera.</summary>
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             var p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float halfHeight = orthographic ? orthographicSize : p.z * System.MathF.Tan(fieldOfView * 0.5f * System.MathF.PI / 180f);
-            float halfWidth = halfHeight * pixelWidth / pixelHeight;
-            return new Vector3((p.x / halfWidth + 1f) * 0.5f * pixelWidth, (p.y / halfHeight + 1f) * 0.5f * pixelHeight, p.z);
+            float halfHeight = p.z * System.MathF.Tan(FieldOfView * 0.5f * System.MathF.PI / 180f);
+            float halfWidth = halfHeight * RenderImage.ScreenWidth / RenderImage.ScreenHeight;
+            return new Vector3((p.x / halfWidth + 1f) * 0.5f * RenderImage.ScreenWidth, (p.y / halfHeight + 1f) * 0.5f * RenderImage.ScreenHeight, p.z);
         }
     }
 }

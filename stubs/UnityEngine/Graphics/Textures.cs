@@ -31,22 +31,21 @@ namespace UnityEngine
     {
         static readonly List<RenderTexture> pool = new List<RenderTexture>();
 
-        public int depth { get; set; }
-        public RenderTextureFormat format { get; set; }
+        readonly RenderTextureFormat format;
 
+        // No depth buffer is kept: the game only makes textures without one.
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format = RenderTextureFormat.Default)
         {
             this.width = width;
             this.height = height;
-            this.depth = depth;
             this.format = format;
         }
 
-        /// <summary>A released temporary of the same size, depth and format if there is one, else a new texture.</summary>
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0, RenderTextureFormat format = RenderTextureFormat.Default)
+        /// <summary>A released temporary of the same size and the default format if there is one, else a new texture.</summary>
+        public static RenderTexture GetTemporary(int width, int height)
         {
-            var rt = pool.Find(t => t.width == width && t.height == height && t.depth == depthBuffer && t.format == format);
-            if (rt == null) return new RenderTexture(width, height, depthBuffer, format);
+            var rt = pool.Find(t => t.width == width && t.height == height && t.format == RenderTextureFormat.Default);
+            if (rt == null) return new RenderTexture(width, height, 0);
             pool.Remove(rt);
             return rt;
         }
@@ -61,11 +60,10 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
 
         /// <summary>A sprite over the rect of the texture (placeholders are made this way).</summary>
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-            => new Sprite { texture = texture, rect = rect };
+            => new Sprite { texture = texture };
     }
 
     public static class Graphics

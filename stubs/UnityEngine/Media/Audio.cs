@@ -5,13 +5,10 @@ namespace UnityEngine
 {
     public class AudioClip : Object
     {
-        public int samples { get; private set; }
-        public int channels { get; private set; }
-        public int frequency { get; private set; }
-        public float length => frequency == 0 ? 0 : (float)samples / frequency;
+        public float length { get; private set; }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new() { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+            new() { name = name, length = frequency == 0 ? 0 : (float)lengthSamples / frequency };
     }
 
     public class AudioSource : Behaviour

@@ -1,11 +1,10 @@
 // Stand-in for Unity's UnityEngine.Playables.PlayableDirector: plays a TimelineAsset in game time (scaled deltaTime,
 // stepped once a frame on Engine.FrameUpdate). Play builds the graph: each track's mixer (CreateTrackMixer) with
 // its clips' playables (CreatePlayable) as inputs. Each frame a clip is active while start <= time < end (a clip
-// shorter than a frame is active for the frame it passes); its input weight is 1 then, else 0. Behaviours get
-// OnGraphStart / OnBehaviourPlay / ProcessFrame (playerData = the track's binding) / OnBehaviourPause / OnGraphStop;
-// a clip whose asset is an ITimeControl is started and stopped with it. Markers are sent, as their time passes, to
-// the INotificationReceiver components of the track binding's GameObject (the director's own for the timeline's
-// marker track or an unbound track). Pause stops the graph (behaviours pause) and Resume restarts it; at the end
+// shorter than a frame is active for the frame it passes). Behaviours get OnGraphStart / OnBehaviourPlay /
+// ProcessFrame (playerData = the track's binding) / OnBehaviourPause / OnGraphStop. Markers are sent, as their time
+// passes, to the INotificationReceiver components of the track binding's GameObject (the director's own for the
+// timeline's marker track or an unbound track). Pause stops the graph (behaviours pause) and Resume restarts it; at the end
 // the graph stops and stopped is raised. Wrap mode is none.
 using System;
 using System.Collections.Generic;
@@ -104,19 +103,19 @@ namespace UnityEngine.Playables
         {
             var graph = new PlayableGraph(this);
             if (asset is not TimelineAsset timeline) return;
-            foreach (var track in timeline.GetOutputTracks())
+            foreach (var track in timeline.tracks)
             {
                 var tr = new TrackRun { binding = GetGenericBinding(track) };
-                var clips = track.GetClips().ToList();
-                Safe(() => tr.mixer = track.CreateTrackMixer(graph, gameObject, clips.Count));
+                var clips = track.clips;
+                Engine.Safe(() => tr.mixer = track.CreateTrackMixer(graph, gameObject, clips.Count));
                 if (tr.mixer.IsNull()) tr.mixer = Playable.Create(graph, clips.Count);
                 for (int i = 0; i < clips.Count; i++)
                 {
                     var cr = new ClipRun { clip = clips[i] };
-                    Safe(() => cr.playable = ((IPlayableAsset)cr.clip.asset).CreatePlayable(graph, gameObject));
+                    Engine.Safe(() => cr.playable = ((IPlayableAsset)cr.clip.asset).CreatePlayable(graph, gameObject));
                     if (cr.playable.IsNull()) cr.playable = Playable.Create(graph);
                     var mixer = tr.mixer.node;
-                    while (mixer.inputs.Count <= i) { mixer.inputs.Add(null); mixer.weights.Add(0f); }
+                    while (mixer.inputs.Count <= i) mixer.inputs.Add(null);
                     mixer.inputs[i] = cr.playable.node;
                     tr.clips.Add(cr);
                 }
@@ -131,7 +130,7 @@ namespace UnityEngine.Playables
         // Markers before the start time are not sent.
         void AddMarkers(Run r, TrackAsset track, GameObject target, Playable origin)
         {
-            foreach (var m in track.GetMarkers())
+            foreach (var m in track.markers)
                 r.markers.Add(new MarkerRun { marker = m, target = target, origin = origin, fired = m.time < initialTime });
         }
 
@@ -189,7 +188,6 @@ namespace UnityEngine.Playables
                     var cr = tr.clips[i];
                     if (on[i] || !cr.active) continue;
                     cr.active = false;
-                    tr.mixer.SetInputWeight(i, 0f);
                     ClipPause(cr);
                 }
                 for (int i = 0; i < on.Count; i++)
@@ -199,14 +197,9 @@ namespace UnityEngine.Playables
                     cr.playable.SetTime(Math.Clamp(t - cr.clip.start, 0, cr.clip.duration));
                     if (cr.active) continue;
                     cr.active = true;
-                    tr.mixer.SetInputWeight(i, 1f);
                     ClipPlay(cr);
                 }
-                foreach (var cr in tr.clips.Where(c => c.active))
-                {
-                    Call(cr.playable, b => b.ProcessFrame(cr.playable, default, tr.binding));
-                    if (cr.clip.asset is ITimeControl control) Safe(() => control.SetTime(cr.playable.GetTime()));
-                }
+                foreach (var cr in tr.clips.Where(c => c.active)) Call(cr.playable, b => b.ProcessFrame(cr.playable, default, tr.binding));
                 Call(tr.mixer, b => b.ProcessFrame(tr.mixer, default, tr.binding));
                 if (r != run || !r.playing) return;
             }
@@ -216,34 +209,19 @@ namespace UnityEngine.Playables
                 m.fired = true;
                 if (m.marker is not INotification n || m.target == null) continue;
                 foreach (var receiver in m.target.components.OfType<INotificationReceiver>().ToList())
-                    Safe(() => receiver.OnNotify(m.origin, n, null));
+                    Engine.Safe(() => receiver.OnNotify(m.origin, n, null));
                 if (r != run || !r.playing) return;
             }
         }
 
-        static void ClipPlay(ClipRun cr)
-        {
-            Call(cr.playable, b => b.OnBehaviourPlay(cr.playable, default));
-            if (cr.clip.asset is ITimeControl control) Safe(control.OnControlTimeStart);
-        }
+        static void ClipPlay(ClipRun cr) => Call(cr.playable, b => b.OnBehaviourPlay(cr.playable, default));
+        static void ClipPause(ClipRun cr) => Call(cr.playable, b => b.OnBehaviourPause(cr.playable, default));
 
-        static void ClipPause(ClipRun cr)
-        {
-            Call(cr.playable, b => b.OnBehaviourPause(cr.playable, default));
-            if (cr.clip.asset is ITimeControl control) Safe(control.OnControlTimeStop);
-        }
-
+        // An exception in a behaviour is logged and playback goes on, as in Unity.
         static void Call(Playable p, Action<PlayableBehaviour> call)
         {
             var b = p.node?.behaviour;
-            if (b != null) Safe(() => call(b));
-        }
-
-        // An exception in a behaviour is logged and playback goes on, as in Unity.
-        static void Safe(Action a)
-        {
-            try { a(); }
-            catch (Exception e) { Engine.LogException(e); }
+            if (b != null) Engine.Safe(() => call(b));
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.Playables graph types: Playable and ScriptPlayable<T> are handles on
-// a node (behaviour, inputs with weights, local time) of a PlayableGraph that a PlayableDirector builds;
+// a node (behaviour, inputs, local time) of a PlayableGraph that a PlayableDirector builds;
 // PlayableAsset, PlayableBinding, ExposedReference<T>, PropertyName and the notification interfaces.
 using System;
 using System.Collections.Generic;
@@ -16,7 +16,6 @@ namespace UnityEngine.Playables
     {
         internal PlayableBehaviour behaviour;
         internal readonly List<PlayableNode> inputs = new();
-        internal readonly List<float> weights = new();
         internal double time;
     }
 
@@ -32,8 +31,6 @@ namespace UnityEngine.Playables
         public bool IsNull() => node == null;
         public int GetInputCount() => node.inputs.Count;
         public Playable GetInput(int inputIndex) => new(node.inputs[inputIndex]);
-        public float GetInputWeight(int inputIndex) => node.weights[inputIndex];
-        public void SetInputWeight(int inputIndex, float weight) => node.weights[inputIndex] = weight;
         public double GetTime() => node.time;
         public void SetTime(double value) => node.time = value;
 
@@ -76,7 +73,7 @@ namespace UnityEngine.Playables
         internal PlayableNode NewNode(PlayableBehaviour behaviour, int inputCount)
         {
             var node = new PlayableNode { behaviour = behaviour };
-            for (int i = 0; i < inputCount; i++) { node.inputs.Add(null); node.weights.Add(0f); }
+            for (int i = 0; i < inputCount; i++) node.inputs.Add(null);
             return node;
         }
     }
@@ -95,7 +92,6 @@ namespace UnityEngine.Playables
     // One output of an asset; for a timeline, one per track, keyed by the track (sourceObject).
     public struct PlayableBinding
     {
-        public string streamName { get; internal set; }
         public Object sourceObject { get; internal set; }
         public Type outputTargetType { get; internal set; }
     }
@@ -133,11 +129,8 @@ namespace UnityEngine
         readonly int id;
 
         public PropertyName(string name) { id = string.IsNullOrEmpty(name) ? 0 : Crc32.Hash(name); }
-        public PropertyName(int id) { this.id = id; }
 
-        public static bool IsNullOrEmpty(PropertyName prop) => prop.id == 0;
         public static implicit operator PropertyName(string name) => new(name);
-        public static implicit operator PropertyName(int id) => new(id);
         public static bool operator ==(PropertyName a, PropertyName b) => a.id == b.id;
         public static bool operator !=(PropertyName a, PropertyName b) => a.id != b.id;
         public bool Equals(PropertyName other) => id == other.id;

@@ -12,8 +12,7 @@ namespace UnityEngine.Timeline
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class TrackClipTypeAttribute : Attribute
     {
-        public readonly Type inspectedType;
-        public TrackClipTypeAttribute(Type clipClass) { inspectedType = clipClass; }
+        public TrackClipTypeAttribute(Type clipClass) { }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -53,9 +52,6 @@ namespace UnityEngine.Timeline
         internal readonly List<TimelineClip> clips = new();
         internal readonly List<IMarker> markers = new();
 
-        public IEnumerable<TimelineClip> GetClips() => clips;
-        public IEnumerable<IMarker> GetMarkers() => markers;
-
         // A clip whose asset is a new T, placed after the track's last clip, as long as the asset's duration (else 5 s).
         public TimelineClip CreateClip<T>() where T : ScriptableObject, IPlayableAsset
         {
@@ -93,7 +89,6 @@ namespace UnityEngine.Timeline
             {
                 yield return new PlayableBinding
                 {
-                    streamName = name,
                     sourceObject = this,
                     outputTargetType = GetType().GetCustomAttribute<TrackBindingTypeAttribute>(true)?.type,
                 };
@@ -116,13 +111,12 @@ namespace UnityEngine.Timeline
     public class ControlPlayableAsset : PlayableAsset
     {
         public ExposedReference<GameObject> sourceGameObject;
-        public bool updateITimeControl = true;
 
         public override Playable CreatePlayable(PlayableGraph graph, GameObject owner)
         {
             var playable = ScriptPlayable<TimeControlPlayable>.Create(graph);
             var source = sourceGameObject.Resolve(graph.GetResolver());
-            if (updateITimeControl && source != null)
+            if (source != null)
                 playable.GetBehaviour().controls = source.GetComponents<MonoBehaviour>().OfType<ITimeControl>().ToList();
             return playable;
         }
@@ -132,11 +126,9 @@ namespace UnityEngine.Timeline
     public class TimeControlPlayable : PlayableBehaviour
     {
         internal List<ITimeControl> controls = new();
-        bool started;
 
         public override void OnBehaviourPlay(Playable playable, FrameData info)
         {
-            started = true;
             foreach (var c in controls) c.OnControlTimeStart();
         }
 
@@ -147,8 +139,6 @@ namespace UnityEngine.Timeline
 
         public override void OnBehaviourPause(Playable playable, FrameData info)
         {
-            if (!started) return;
-            started = false;
             foreach (var c in controls) c.OnControlTimeStop();
         }
     }
@@ -157,7 +147,7 @@ namespace UnityEngine.Timeline
     {
         public enum DurationMode { BasedOnClips, FixedLength }
 
-        readonly List<TrackAsset> tracks = new();
+        internal readonly List<TrackAsset> tracks = new();
 
         public DurationMode durationMode { get; set; }
         public double fixedDuration { get; set; }
@@ -177,8 +167,6 @@ namespace UnityEngine.Timeline
             markerTrack = ScriptableObject.CreateInstance<MarkerTrack>();
             markerTrack.name = "Markers";
         }
-
-        public IEnumerable<TrackAsset> GetOutputTracks() => tracks;
 
         public override double duration => durationMode == DurationMode.FixedLength
             ? fixedDuration
