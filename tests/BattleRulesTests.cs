@@ -4,12 +4,10 @@ using System.Linq;
 using Battle.AI;
 using Menu;
 using UniRx;
-using UnityEngine;
 using Xunit;
 
 // The rules the battle rests on, played through the game's own classes.
-[Collection("Engine")]
-public class BattleRulesTests
+public class BattleRulesTests : EngineTest
 {
     class Data : ICharacterParameterData
     {
@@ -31,14 +29,6 @@ public class BattleRulesTests
         enemy = new CharacterEntity(new Data { Type = CharacterType.Enemy }, enemySkills ?? new List<SkillEntity>());
         player.TargetSet(enemy);
         enemy.TargetSet(player);
-    }
-
-    // ActionExecuter and the selectors play sounds through the SoundEffectPlayer of the scene.
-    static void SoundScene()
-    {
-        Engine.Reset();
-        var database = SceneKit.Set(ScriptableObject.CreateInstance<SoundEffectDatabase>(), "datas", new List<SoundEffectData>());
-        SceneKit.Add<SoundEffectPlayer>(SceneKit.Make("SoundEffectPlayer"), "sources", new List<AudioSource>(), "database", database);
     }
 
     static Func<ActionData> Watch(ActionExecuter executer)
@@ -110,7 +100,6 @@ public class BattleRulesTests
     [Fact]
     public void ParameterChange_EffectEndsAfterItsIntervalAndIsRemoved()
     {
-        Engine.Reset();
         Fighters();
         var updater = new StateEffectTimerUpdater(new[] { enemy.StateEffectManager.OnAddEffect });
         IStateEffect removed = null;
@@ -130,7 +119,7 @@ public class BattleRulesTests
     [Fact]
     public void Queue_RunsActionsInTheOrderAdded()
     {
-        SoundScene();
+        SilentSoundEffectPlayer();
         Fighters();
         var executer = new ActionExecuter();
         var current = Watch(executer);
@@ -148,7 +137,7 @@ public class BattleRulesTests
     [Fact]
     public void Queue_InsertedActionRunsFirstThenTheDisplacedOneResumes()
     {
-        SoundScene();
+        SilentSoundEffectPlayer();
         Fighters();
         var executer = new ActionExecuter();
         var current = Watch(executer);
@@ -167,7 +156,7 @@ public class BattleRulesTests
     [Fact]
     public void Queue_InterruptReplacesTheCurrentActionForGood()
     {
-        SoundScene();
+        SilentSoundEffectPlayer();
         Fighters();
         var executer = new ActionExecuter();
         var current = Watch(executer);
@@ -188,7 +177,7 @@ public class BattleRulesTests
 
     ParryExecuter ParryScene(out ActionExecuter executer, out ActionStateObserver observer, out Func<ActionData> current)
     {
-        SoundScene();
+        SilentSoundEffectPlayer();
         Fighters();
         executer = new ActionExecuter();
         observer = new ActionStateObserver(executer);
@@ -272,7 +261,7 @@ public class BattleRulesTests
     [Fact]
     public void EnemyAi_WaitsForTheRecastThenSpendsCostAndQueuesTheSkill()
     {
-        SoundScene();
+        SilentSoundEffectPlayer();
         var skill = Skill(1, 1, 2);
         Fighters(enemySkills: new List<SkillEntity> { skill });
         var executer = new ActionExecuter();
@@ -294,7 +283,7 @@ public class BattleRulesTests
     [Fact]
     public void EnemyAi_LeavesASkillItCannotAfford()
     {
-        SoundScene();
+        SilentSoundEffectPlayer();
         var costly = Skill(1, 0, 3);
         Fighters(enemySkills: new List<SkillEntity> { costly });
         var executer = new ActionExecuter();
@@ -311,7 +300,7 @@ public class BattleRulesTests
     [Fact]
     public void AxisSelection_PicksTheSkillInTheStickDirection()
     {
-        SoundScene();
+        SilentSoundEffectPlayer();
         Fighters(playerSkills: Enumerable.Range(1, 8).Select(id => Skill(id, 0, 0)).ToList());
         var selector = new SkillSelector(player, new ActionExecuter());
         SkillEntity selected = null;

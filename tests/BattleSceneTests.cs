@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Field;
 using Field.Event;
 using UnityEngine;
@@ -44,10 +43,6 @@ public class BattleSceneTests : EngineTest
     {
         for (int frame = 0; frame < 60 * 60 && !lines.Contains(line); frame++) Engine.Step();
     }
-
-    static T Find<T>(string name) where T : Component => UnityEngine.Object.FindObjectsOfType<T>().First(c => c.gameObject.name == name);
-    static T Field<T>(object target, string name) =>
-        (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 
     [Fact]
     public void WonBattleShowsTheResultThenDecisionLoadsTheField()
@@ -170,7 +165,7 @@ public class BattleSceneTests : EngineTest
     {
         StartBattle(1);
         Engine.RunSeconds(3);
-        var weights = Field<Material>(Find<CellParameterProvider>("EffectCell"), "gaussianBlurMaterial").GetFloatArray("_Weights");
+        var weights = SceneKit.Get<Material>(Find<CellParameterProvider>("EffectCell"), "gaussianBlurMaterial").GetFloatArray("_Weights");
         Assert.Equal(10, weights.Length);
         Assert.Equal(1f, weights[0] + 2 * weights.Skip(1).Sum(), 4);
     }
@@ -180,7 +175,7 @@ public class BattleSceneTests : EngineTest
     {
         StartBattle(1);
         Engine.RunSeconds(1);
-        var diffusion = Field<Material>(Find<CameraController>("Main Camera"), "diffusion");
+        var diffusion = SceneKit.Get<Material>(Find<CameraController>("Main Camera"), "diffusion");
         Assert.False(diffusion.IsKeywordEnabled("SLOW"));
         Program.Execute("axis RightTrigger 1");
         Engine.Step();

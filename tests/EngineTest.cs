@@ -38,6 +38,24 @@ public abstract class EngineTest : IDisposable
         Assert.DoesNotContain(lines, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
     }
 
+    /// <summary>Runs typed commands as the program does.</summary>
+    protected static void Run(params string[] commands)
+    {
+        foreach (var command in commands) Program.Execute(command);
+    }
+
+    /// <summary>The active component of that type on the object of that name (null when there is none).</summary>
+    protected static T Find<T>(string name) where T : Component => UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.name == name);
+
     /// <summary>The text of the active Text on the object of that name.</summary>
-    protected static string Shown(string name) => UnityEngine.Object.FindObjectsOfType<Text>().FirstOrDefault(t => t.gameObject.name == name)?.text;
+    protected static string Shown(string name) => Find<Text>(name)?.text;
+
+    protected static FlagManager Flags => SingletonMonoBehaviour<FlagManager>.Instance;
+
+    /// <summary>A SoundEffectPlayer without sounds, for the game's classes that play sound effects.</summary>
+    protected static void SilentSoundEffectPlayer()
+    {
+        var database = SceneKit.Set(ScriptableObject.CreateInstance<SoundEffectDatabase>(), "datas", new List<SoundEffectData>());
+        SceneKit.Add<SoundEffectPlayer>(SceneKit.Make("SoundEffectPlayer"), "sources", new List<AudioSource>(), "database", database);
+    }
 }

@@ -1,8 +1,6 @@
 // The field's rules, through the game's own classes: experience and level, the shop, the NPC's
 // event entities and flags, saving and loading, and a talk stepped through to its log.
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Field;
 using Field.Event;
@@ -10,7 +8,6 @@ using Field.Event.Talk;
 using Menu;
 using UniRx;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class FieldRulesTests : EngineTest
@@ -18,11 +15,8 @@ public class FieldRulesTests : EngineTest
     public FieldRulesTests()
     {
         SceneKit.Add<FlagManager>(SceneKit.Make("FlagManager"));
-        var sounds = SceneKit.Set(ScriptableObject.CreateInstance<SoundEffectDatabase>(), "datas", new List<SoundEffectData>());
-        SceneKit.Add<SoundEffectPlayer>(SceneKit.Make("SoundEffectPlayer"), "sources", new List<AudioSource>(), "database", sounds);
+        SilentSoundEffectPlayer();
     }
-
-    static FlagManager Flags => SingletonMonoBehaviour<FlagManager>.Instance;
 
     static PlayerFieldData SavedPlayer(int fragment) => new PlayerFieldData(SceneKit.Make("Player").transform, 0, 200, fragment);
 
@@ -188,8 +182,8 @@ public class FieldRulesTests : EngineTest
         var reader = SceneKit.Add<MasterCollectDatabaseReader>(SceneKit.Make("Collect"), "database", collect);
         var actions = SceneKit.Add<TalkEventActionExecuter>(SceneKit.Make("TalkActions"), "collectDatabaseReader", reader);
         actions.Initialize(player);
-        var text = SceneKit.Add<Text>(SceneKit.Make("TalkText"));
-        var speaker = SceneKit.Add<Text>(SceneKit.Make("Speaker"));
+        var text = Scenes.Text("TalkText");
+        var speaker = Scenes.Text("Speaker");
         var window = SceneKit.Make("TalkWindow");
         var display = SceneKit.Add<TextStepDisplay>(SceneKit.Make("TalkDisplay"), "displayText", text);
         var progressor = SceneKit.Add<TalkEventProgressor>(SceneKit.Make("Talk"), "display", display, "speakerText", speaker, "talkWindow", window, "actionExecuter", actions);

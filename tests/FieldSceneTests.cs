@@ -1,10 +1,6 @@
 // The field's jobs through the Player's Field builder and the frame loop, as the program runs them: talking to the
 // elder, the shop, the menu's heal item and skills, saving and continuing, meeting an enemy and coming back victorious.
-using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using Field;
 using Field.Event;
 using UnityEngine;
@@ -13,11 +9,6 @@ using Xunit;
 
 public class FieldSceneTests : EngineTest
 {
-    static void Run(params string[] commands)
-    {
-        foreach (var command in commands) Program.Execute(command);
-    }
-
     static void Walk(string axis, float value, float seconds) => Run($"axis {axis} {value}", $"wait {seconds}", $"axis {axis} 0");
 
     /// <summary>Waits for each sentence to be shown, then goes on with Decision.</summary>
@@ -26,10 +17,7 @@ public class FieldSceneTests : EngineTest
         for (int i = 0; i < sentences; i++) Run("wait 2", "press Decision");
     }
 
-    static PlayerFieldData Player => (PlayerFieldData)typeof(EventExecutor)
-        .GetField("playerFieldData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(UnityEngine.Object.FindObjectOfType<EventExecutor>());
-
-    static FlagManager Flags => SingletonMonoBehaviour<FlagManager>.Instance;
+    static PlayerFieldData Player => SceneKit.Get<PlayerFieldData>(UnityEngine.Object.FindObjectOfType<EventExecutor>(), "playerFieldData");
 
     static void NewGame()
     {
@@ -104,7 +92,7 @@ public class FieldSceneTests : EngineTest
         Run("press Decision");
 
         Assert.Equal(160, Player.parameterData.CurrentHp);
-        Assert.Equal(0.8f, UnityEngine.Object.FindObjectsOfType<Image>().First(image => image.gameObject.name == "HpGauge").fillAmount, 3);
+        Assert.Equal(0.8f, Find<Image>("HpGauge").fillAmount, 3);
         Assert.StartsWith("<b>修復剤:2 準備済</b>", Shown("CommandText"));
     }
 

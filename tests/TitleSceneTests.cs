@@ -62,8 +62,8 @@ public class TitleSceneTests : EngineTest
     public void TextStepDisplayNeverShowsAHalfWrittenTagAndSkipCompletes()
     {
         const string sentence = "<color=red>赤い</color>文字と<b>太字</b>と<size=40>大きな</size>文";
-        var text = SceneKit.Make("Step").AddComponent<Text>();
-        var display = SceneKit.Add<TextStepDisplay>(text.gameObject, "displayText", text, "intervalOfChar", 0.02f);
+        var display = Scenes.StepDisplay("Step", null, 0.02f);
+        var text = display.GetComponent<Text>();
         bool called = false;
         display.SetUp(sentence, callback: () => called = true);
         var shown = new List<string>();
@@ -95,9 +95,7 @@ public class TitleSceneTests : EngineTest
     public void InputTextProviderReplacesTheInputNamesOfTheGadgetInUse()
     {
         GadgetTypeManager.type = InputGadgetType.Controller;
-        var provider = SceneKit.Add<InputTextProvider>(SceneKit.Make("InputTextProvider"),
-            "keyboradData", SceneKit.Asset<InputTextData>("InputTextKeyboard.json"),
-            "controllerData", SceneKit.Asset<InputTextData>("InputTextController.json"));
+        var provider = Scenes.InputTexts();
         Engine.Step();
 
         Assert.Equal("コントローラー『A』で攻撃、コントローラー『RT』でスキル", provider.Replace("Decisionで攻撃、Skillでスキル"));

@@ -2,7 +2,6 @@
 // Field.BattleSettingDataProvider.Data and Field.BeforeFieldDataProvider.data are set, then "Battle" is loaded.
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Playables;
 using UnityEngine.Rendering.PostProcessing;
@@ -21,12 +20,7 @@ public static partial class Scenes
         var canvas = SceneKit.Make("Canvas").transform;
 
         // カット
-        var camera = SceneKit.Make("Main Camera");
-        camera.transform.position = new Vector3(0, 0, -10);
-        var cameraController = SceneKit.Add<CameraController>(camera, "setting", SceneKit.Asset<RenderEffectSetting>("RenderEffectSetting.json"),
-            "cameraEntity", camera.AddComponent<Camera>(), "initialPos", camera.transform.position,
-            "blur", BattleParts.Material("Custom/Blur"), "diffusion", BattleParts.Material("Custom/Diffusion"), "chromaticAberration", BattleParts.Material("Custom/ChromaticAberration"),
-            "radialBlur", BattleParts.Material("Custom/RadialBlur"), "slowEffect", BattleParts.Material("Custom/SlowEffect"));
+        var cameraController = SceneKit.Set(EffectCamera("Main Camera", null), "setting", SceneKit.Asset<RenderEffectSetting>("RenderEffectSetting.json"));
         var volume = SceneKit.Make("PostProcessVolume").AddComponent<PostProcessVolume>();
 
         var director = SceneKit.Make("CutDirector");
@@ -46,23 +40,23 @@ public static partial class Scenes
         var parryJudgeTrack = on.Parry.AddComponent<ParryJudgeTrack>();
 
         var cells = SceneKit.Make("Cells").transform;
-        on.PlayerCell = BattleParts.Cell<CutCellParameter>("PlayerCell", cells, out on.Player);
-        on.EnemyCell = BattleParts.Cell<CutCellParameter>("EnemyCell", cells, out on.Enemy);
-        on.EffectCell = BattleParts.Cell<EffectCellParameter>("EffectCell", cells, out on.Effect);
+        on.PlayerCell = Cell<CutCellParameter>("PlayerCell", cells, out on.Player);
+        on.EnemyCell = Cell<CutCellParameter>("EnemyCell", cells, out on.Enemy);
+        on.EffectCell = Cell<EffectCellParameter>("EffectCell", cells, out on.Effect);
         SceneKit.Set(on.EffectCell, "cellSprite", Sprite(512, 375), "emissionMap", new Texture2D(512, 375),
             "gaussianBlurIntensity", 100f, "gaussianBlurOffset", 2f);
         var particle = SceneKit.Make("Particle", cells, false);
         var particleRenderer = particle.AddComponent<ParticleSystemRenderer>();
-        particleRenderer.sharedMaterial = BattleParts.Material("Custom/Particle");
+        particleRenderer.sharedMaterial = Material("Custom/Particle");
         on.Particle = SceneKit.Add<ParticleController>(particle, "particles", new[] { particle.AddComponent<ParticleSystem>() },
             "rends", new[] { particleRenderer }, "limitedCurve", new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 3)));
         var gaussian = SceneKit.Make("GaussianEffect", cells);
         var gaussianRenderer = gaussian.AddComponent<Renderer>();
-        gaussianRenderer.sharedMaterial = BattleParts.Material("Custom/GaussianEffect");
+        gaussianRenderer.sharedMaterial = Material("Custom/GaussianEffect");
         var para = SceneKit.Make("Para", cells);
         var backGround = SceneKit.Make("BackGround").AddComponent<SpriteRenderer>();
         var backGrounds = SceneKit.Asset<BackGroundDatabase>("BackGroundDatabase.json");
-        foreach (var data in (Array)typeof(BackGroundDatabase).GetField("datas", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(backGrounds))
+        foreach (var data in SceneKit.Get<Array>(backGrounds, "datas"))
             SceneKit.Set(data, "backGround", Sprite(1920, 1080));
 
         // データベース（スキルとアイテムのカットも）
@@ -101,9 +95,7 @@ public static partial class Scenes
                 display.gameObject.SetActive(false);
                 return display;
             }).ToArray(),
-            "inputTextProvider", SceneKit.Add<InputTextProvider>(SceneKit.Make("InputTextProvider"),
-                "keyboradData", SceneKit.Asset<InputTextData>("InputTextKeyboard.json"),
-                "controllerData", SceneKit.Asset<InputTextData>("InputTextController.json")));
+            "inputTextProvider", InputTexts());
 
         var battle = SceneKit.Make("Battle");
         SceneKit.Add<BattleInitializer>(battle, "battleUpdater", battle.AddComponent<BattleUpdater>(),
@@ -118,22 +110,9 @@ public static partial class Scenes
             "masterItemDatabaseReader", itemReader);
     }
 
-    /// <summary>The Battle scene's parts: cells, the battle UI and its gauges.</summary>
+    /// <summary>The Battle scene's UI and its gauges.</summary>
     static class BattleParts
     {
-        public static Material Material(string shader) => new Material(Shader.Find(shader));
-
-        /// <summary>A cut cell: its parameter, the provider that draws it, and the Animator that a cut's track binds.</summary>
-        public static T Cell<T>(string name, Transform parent, out Animator animator) where T : Component
-        {
-            var cell = SceneKit.Make(name, parent);
-            var parameter = cell.AddComponent<T>();
-            SceneKit.Add<CellParameterProvider>(cell, "rend", cell.AddComponent<Renderer>(), "shader", Shader.Find("Custom/Cell"),
-                "gaussianBlurMaterial", Material("Custom/GaussianBlur"));
-            animator = cell.AddComponent<Animator>();
-            return parameter;
-        }
-
         public static BattleUiManager Ui(Transform canvas, FadeManager fade, out Image reticle)
         {
             var ui = SceneKit.Make("BattleUI", canvas);
@@ -190,15 +169,6 @@ public static partial class Scenes
                     SceneKit.Add<ImageColorChanger>(enemyHp.gameObject, "target", enemyHp.GetComponent<Image>()) },
                 "stateIconDrawer", SceneKit.Add<StateIconDrawer>(states, "powerIconImage", View(), "defenceIconImage", View(), "speedIconImage", View(),
                     "playerIconEntities", StateIcons("Player"), "enemyIconEntities", StateIcons("Enemy")));
-        }
-
-        public static Image Image(string name, Transform parent) => SceneKit.Make(name, parent).AddComponent<Image>();
-
-        /// <summary>A gauge: an Image whose fill a UiImageFiller sets.</summary>
-        public static UiImageFiller Filler(string name, Transform parent)
-        {
-            var image = Image(name, parent);
-            return SceneKit.Add<UiImageFiller>(image.gameObject, "image", image);
         }
     }
 }

@@ -12,12 +12,12 @@ public static partial class Scenes
 
         var blurCell = SceneKit.Make("BlurCell");
         SceneKit.Add<BlurCalcurator>(blurCell, "cell", Sprite(512, 375), "emissionMap", new Texture2D(512, 375),
-            "blurMaterial", new Material(Shader.Find("Custom/GaussianBlur")), "rend", blurCell.AddComponent<Renderer>());
+            "blurMaterial", Material("Custom/GaussianBlur"), "rend", blurCell.AddComponent<Renderer>());
 
         var cell = SceneKit.Make("CheckCell");
-        SceneKit.Set(Values(cell.AddComponent<CutCellParameter>(), "CheckCellParameter.json"),
+        SceneKit.Set(SceneKit.Values(cell.AddComponent<CutCellParameter>(), "CheckCellParameter.json"),
             "cellSprite", Sprite(512, 375), "emissionMap", new Texture2D(512, 375));
         SceneKit.Add<CellParameterProviderTest>(cell, "rend", cell.AddComponent<Renderer>(), "shader", Shader.Find("Custom/Cell"),
-            "gaussianBlurMaterial", new Material(Shader.Find("Custom/GaussianBlur")));
+            "gaussianBlurMaterial", Material("Custom/GaussianBlur"));
     }
 }

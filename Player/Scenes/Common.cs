@@ -1,5 +1,6 @@
 // The parts that every scene holds: its BGMPlayer and SoundEffectPlayer (SingletonMonoBehaviour finds
-// the scene's one), the typed input (PlayerInput and InputReceiver) and the fade.
+// the scene's one), the typed input (PlayerInput and InputReceiver) and the fade; and the UI, cell and camera parts that
+// several scenes hold.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -47,6 +48,54 @@ public static partial class Scenes
         var label = SceneKit.Make(name, parent).AddComponent<Text>();
         label.text = text;
         return label;
+    }
+
+    /// <summary>A TextStepDisplay with its Text on one object.</summary>
+    public static TextStepDisplay StepDisplay(string name, Transform parent, float intervalOfChar = 0.1f)
+    {
+        var text = Text(name, parent);
+        return SceneKit.Add<TextStepDisplay>(text.gameObject, "displayText", text, "intervalOfChar", intervalOfChar);
+    }
+
+    public static Image Image(string name, Transform parent) => SceneKit.Make(name, parent).AddComponent<Image>();
+
+    /// <summary>A gauge: an Image whose fill a UiImageFiller sets.</summary>
+    public static UiImageFiller Filler(string name, Transform parent)
+    {
+        var image = Image(name, parent);
+        return SceneKit.Add<UiImageFiller>(image.gameObject, "image", image);
+    }
+
+    /// <summary>The names of the inputs of the keyboard and the controller, put into sentences.</summary>
+    public static InputTextProvider InputTexts()
+    {
+        return SceneKit.Add<InputTextProvider>(SceneKit.Make("InputTextProvider"),
+            "keyboradData", SceneKit.Asset<InputTextData>("InputTextKeyboard.json"),
+            "controllerData", SceneKit.Asset<InputTextData>("InputTextController.json"));
+    }
+
+    public static Material Material(string shader) => new Material(Shader.Find(shader));
+
+    /// <summary>A cut cell: its parameter, the provider that draws it, and the Animator that a cut's track binds.</summary>
+    public static T Cell<T>(string name, Transform parent, out Animator animator) where T : Component
+    {
+        var cell = SceneKit.Make(name, parent);
+        var parameter = cell.AddComponent<T>();
+        SceneKit.Add<CellParameterProvider>(cell, "rend", cell.AddComponent<Renderer>(), "shader", Shader.Find("Custom/Cell"),
+            "gaussianBlurMaterial", Material("Custom/GaussianBlur"));
+        animator = cell.AddComponent<Animator>();
+        return parameter;
+    }
+
+    /// <summary>A camera 10 units behind its parent, with the CameraController's effect materials.</summary>
+    public static CameraController EffectCamera(string name, Transform parent)
+    {
+        var camera = SceneKit.Make(name, parent);
+        var position = new Vector3(0, 0, -10);
+        camera.transform.localPosition = position;
+        return SceneKit.Add<CameraController>(camera, "cameraEntity", camera.AddComponent<Camera>(), "initialPos", position,
+            "blur", Material("Custom/Blur"), "diffusion", Material("Custom/Diffusion"), "chromaticAberration", Material("Custom/ChromaticAberration"),
+            "radialBlur", Material("Custom/RadialBlur"), "slowEffect", Material("Custom/SlowEffect"));
     }
 
     /// <summary>A blank placeholder sprite of a size.</summary>

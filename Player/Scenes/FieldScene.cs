@@ -39,7 +39,7 @@ public static partial class Scenes
         var detector = player.AddComponent<HitEventDetector>();
         var inada = FieldCell("Inada", null, new Vector3(-0.6f, 0, 0.1f));
         var volume = SceneKit.Make("PostProcessVolume").AddComponent<PostProcessVolume>();
-        var fieldCamera = FieldCamera("FieldCamera", player.transform);
+        var fieldCamera = EffectCamera("FieldCamera", player.transform);
 
         // カット演出の舞台とステージ
         var cut = FieldCutStage(canvas, fade, out var cuts);
@@ -58,7 +58,7 @@ public static partial class Scenes
         var checker = SceneKit.Add<AccesibleEventChecker>(events, "accesibleDistance", 1f);
         var talkActions = SceneKit.Add<TalkEventActionExecuter>(events, "collectDatabaseReader", collects);
         var talkWindow = SceneKit.Make("TalkWindow", canvas, false);
-        var talk = SceneKit.Add<TalkEventProgressor>(events, "display", FieldStepDisplay("TalkText", talkWindow.transform, 0.05f),
+        var talk = SceneKit.Add<TalkEventProgressor>(events, "display", StepDisplay("TalkText", talkWindow.transform, 0.05f),
             "speakerText", Text("SpeakerText", talkWindow.transform), "talkWindow", talkWindow, "actionExecuter", talkActions);
         var move = SceneKit.Add<MoveEventExecutor>(events, "fadeManager", fade, "playerTransform", player.transform,
             "inadaTransform", inada.transform, "stageController", stageController);
@@ -75,33 +75,33 @@ public static partial class Scenes
         var pointerViewer = SceneKit.Add<AccesiblePointerViewer>(SceneKit.Make("AccesiblePointerViewer", canvas),
             "eventChecker", checker, "pointer", pointer, "offset", new Vector3(0, 1, 0));
         var logWindow = SceneKit.Make("LogWindow", canvas).AddComponent<RectTransform>();
-        var logDisplay = FieldStepDisplay("LogText", logWindow, 0.03f);
+        var logDisplay = StepDisplay("LogText", logWindow, 0.03f);
 
         var menu = SceneKit.Make("Menu", canvas).transform;
-        var menuWindow = FieldWindow("MenuWindow", menu);
-        var commandWindow = FieldWindow("CommandWindow", menu);
-        var hpWindow = FieldWindow("HpWindow", menu);
-        var hpGauge = SceneKit.Make("HpGauge", hpWindow.transform);
-        var commandDisplay = FieldStepDisplay("CommandText", menu);
-        var infoDisplay = FieldStepDisplay("InfoText", menu, 0.02f);
+        // window frames that the menu opens and closes; the texts they show are beside them, always active
+        var menuWindow = Image("MenuWindow", menu).gameObject;
+        var commandWindow = Image("CommandWindow", menu).gameObject;
+        var hpWindow = Image("HpWindow", menu).gameObject;
+        var hpGauge = Filler("HpGauge", hpWindow.transform);
+        var commandDisplay = StepDisplay("CommandText", menu, 0.05f);
+        var infoDisplay = StepDisplay("InfoText", menu, 0.02f);
         var pageText = Text("PageText", menu);
         var initMenu = SceneKit.Add<InitMenuDrawer>(SceneKit.Make("InitMenuDrawer", menu),
-            "display", FieldStepDisplay("InitCommandText", menu), "previewDisplay", commandDisplay, "previewPageText", pageText,
-            "hpFiller", SceneKit.Add<UiImageFiller>(hpGauge, "image", hpGauge.AddComponent<Image>()),
-            "levelText", Text("LevelText", hpWindow.transform), "fragmentText", Text("FragmentText", hpWindow.transform),
+            "display", StepDisplay("InitCommandText", menu, 0.05f), "previewDisplay", commandDisplay, "previewPageText", pageText,
+            "hpFiller", hpGauge, "levelText", Text("LevelText", hpWindow.transform), "fragmentText", Text("FragmentText", hpWindow.transform),
             "menuWindow", menuWindow, "commandWindow", commandWindow, "hpWindow", hpWindow,
             "itemCommandText", "アイテム", "skillCommandText", "スキル", "applicationCommandText", "アプリケーション",
             "collectCommandText", "コレクション", "settingCommandText", "設定");
         var shopWindow = SceneKit.Make("Shop", canvas).transform;
         var shopDrawer = SceneKit.Add<ShopMenuDrawer>(shopWindow.gameObject, "databaseReader", items, "eventExecuter", shop,
-            "mainDisplay", FieldStepDisplay("ShopList", shopWindow), "fragmentDisplay", FieldStepDisplay("ShopFragment", shopWindow),
-            "infoDisplay", FieldStepDisplay("ShopInfo", shopWindow, 0.02f));
+            "mainDisplay", StepDisplay("ShopList", shopWindow, 0.05f), "fragmentDisplay", StepDisplay("ShopFragment", shopWindow, 0.05f),
+            "infoDisplay", StepDisplay("ShopInfo", shopWindow, 0.02f));
         var ui = SceneKit.Add<FieldUiManager>(SceneKit.Make("FieldUiManager", canvas),
             "accesiblePointerViewer", pointerViewer, "logWindow", logWindow, "logDisplay", logDisplay, "initMenuDrawer", initMenu,
             "itemMenuDrawer", SceneKit.Add<ItemMenuDrawer>(SceneKit.Make("ItemMenuDrawer", menu), "databaseReader", items,
-                "installInfoDisplay", FieldStepDisplay("ItemInstallText", menu)),
+                "installInfoDisplay", StepDisplay("ItemInstallText", menu, 0.05f)),
             "skillMenuDrawer", SceneKit.Add<SkillMenuDrawer>(SceneKit.Make("SkillMenuDrawer", menu), "databaseReader", skills,
-                "installInfoDisplay", FieldStepDisplay("SkillInstallText", menu)),
+                "installInfoDisplay", StepDisplay("SkillInstallText", menu, 0.05f)),
             "applicationMenuDrawer", SceneKit.Make("ApplicationMenuDrawer", menu).AddComponent<ApplicationMenuDrawer>(),
             "collectMenuDrawer", SceneKit.Add<CollectMenuDrawer>(SceneKit.Make("CollectMenuDrawer", menu), "databaseReader", collects),
             "settingMenuDrawer", SceneKit.Make("SettingMenuDrawer", menu).AddComponent<SettingMenuDrawer>(),
@@ -135,51 +135,25 @@ public static partial class Scenes
         return cell;
     }
 
-    static CameraController FieldCamera(string name, Transform parent)
-    {
-        var camera = SceneKit.Make(name, parent);
-        var position = new Vector3(0, 0, -10);
-        camera.transform.localPosition = position;
-        return SceneKit.Add<CameraController>(camera, "cameraEntity", camera.AddComponent<Camera>(), "initialPos", position,
-            "blur", new Material(Shader.Find("Custom/Blur")), "diffusion", new Material(Shader.Find("Custom/Diffusion")),
-            "chromaticAberration", new Material(Shader.Find("Custom/ChromaticAberration")),
-            "radialBlur", new Material(Shader.Find("Custom/RadialBlur")), "slowEffect", new Material(Shader.Find("Custom/SlowEffect")));
-    }
-
-    /// <summary>A window frame that the menu opens and closes; the texts it shows are beside it, always active.</summary>
-    static GameObject FieldWindow(string name, Transform parent)
-    {
-        var window = SceneKit.Make(name, parent);
-        window.AddComponent<Image>();
-        return window;
-    }
-
-    static TextStepDisplay FieldStepDisplay(string name, Transform parent, float intervalOfChar = 0.05f)
-    {
-        var text = Text(name, parent);
-        return SceneKit.Add<TextStepDisplay>(text.gameObject, "displayText", text, "intervalOfChar", intervalOfChar);
-    }
-
     /// <summary>
     /// CutSceneEventExecuter with its director and the cut camera; the cut cells, gaussian and para are children of the cut
     /// camera (seen only while it is on). The placeholder cuts are timelines of a text and the cell that takes part.
     /// </summary>
     static CutSceneEventExecuter FieldCutStage(Transform canvas, FadeManager fade, out Dictionary<string, PlayableAsset> cuts)
     {
-        var cutCamera = FieldCamera("CutSceneCamera", null);
+        var cutCamera = EffectCamera("CutSceneCamera", null);
         var gaussian = SceneKit.Make("Gaussian", cutCamera.transform).AddComponent<Renderer>();
-        gaussian.sharedMaterial = new Material(Shader.Find("Custom/GaussianEffect"));
+        gaussian.sharedMaterial = Material("Custom/GaussianEffect");
         var para = SceneKit.Make("Para", cutCamera.transform);
         var cellParameters = new List<CutCellParameter>();
         var cellControllers = new List<CellParameterProvider>();
         var animators = new List<Animator>();
         for (int i = 0; i < 2; i++)
         {
-            var cell = SceneKit.Make("CutCell" + i, cutCamera.transform);
-            cellParameters.Add(SceneKit.Add<CutCellParameter>(cell, "cellSprite", fieldSprite));
-            cellControllers.Add(SceneKit.Add<CellParameterProvider>(cell, "rend", cell.AddComponent<Renderer>(),
-                "shader", Shader.Find("Custom/Cell"), "gaussianBlurMaterial", new Material(Shader.Find("Custom/GaussianBlur"))));
-            animators.Add(cell.AddComponent<Animator>());
+            var parameter = SceneKit.Set(Cell<CutCellParameter>("CutCell" + i, cutCamera.transform, out var animator), "cellSprite", fieldSprite);
+            cellParameters.Add(parameter);
+            cellControllers.Add(parameter.GetComponent<CellParameterProvider>());
+            animators.Add(animator);
         }
 
         var executer = SceneKit.Make("CutSceneEventExecuter");

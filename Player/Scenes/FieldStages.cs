@@ -2,7 +2,6 @@
 // The values are read as the scene file and the assets hold them (JsonUtility over the serialized fields); what the
 // scene file links by reference (colour and effect settings, NpcData, event settings, cut scenes) is linked here by name.
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json;
 using Field;
@@ -16,7 +15,7 @@ public static partial class Scenes
     static FieldStage[] FieldStages(Transform parent, Dictionary<string, PlayableAsset> cuts)
     {
         var npcDatas = FieldNpcDatas(cuts);
-        using var file = JsonDocument.Parse(File.ReadAllText(Path.Combine(SceneKit.DataFolder, "FieldStages.json")));
+        using var file = JsonDocument.Parse(SceneKit.Data("FieldStages.json"));
         return file.RootElement.GetProperty("stages").EnumerateArray().Select(json =>
         {
             var stage = FieldValues(SceneKit.Make(json.GetProperty("name").GetString(), parent).AddComponent<FieldStage>(), json);
@@ -48,7 +47,7 @@ public static partial class Scenes
     /// <summary>The NpcData assets by name: their event entities, each with its event settings (named by type).</summary>
     static Dictionary<string, NpcData> FieldNpcDatas(Dictionary<string, PlayableAsset> cuts)
     {
-        using var file = JsonDocument.Parse(File.ReadAllText(Path.Combine(SceneKit.DataFolder, "FieldNpcDatas.json")));
+        using var file = JsonDocument.Parse(SceneKit.Data("FieldNpcDatas.json"));
         var datas = new Dictionary<string, NpcData>();
         foreach (var json in file.RootElement.GetProperty("npcDatas").EnumerateArray())
         {

@@ -1,7 +1,5 @@
 // The Title scene, as its Unity scene file would hold it.
-using System.IO;
 using UnityEngine;
-using UnityEngine.UI;
 
 public static partial class Scenes
 {
@@ -12,9 +10,7 @@ public static partial class Scenes
         var fade = Fade();
         var canvas = SceneKit.Make("Canvas").transform;
 
-        var inputText = SceneKit.Add<InputTextProvider>(SceneKit.Make("InputTextProvider"),
-            "keyboradData", SceneKit.Asset<InputTextData>("InputTextKeyboard.json"),
-            "controllerData", SceneKit.Asset<InputTextData>("InputTextController.json"));
+        var inputText = InputTexts();
 
         var startText = Text("GameStartText", canvas);
         var commandDisplay = StepDisplay("CommandText", canvas);
@@ -34,39 +30,25 @@ public static partial class Scenes
 
         var load = SceneKit.Make("SceneLoad", canvas);
         var loader = SceneKit.Add<SceneLoadController>(load, "loadSceneName", "Field",
-            "loadAmountView", SceneKit.Make("LoadAmount", load.transform).AddComponent<Image>(),
+            "loadAmountView", Image("LoadAmount", load.transform),
             "loadTextDisplay", StepDisplay("LoadText", load.transform),
             "loadingText", "ロード中", "loadedText", "ロード完了");
 
         var cell = SceneKit.Make("TitleCell");
-        var parameter = Values(cell.AddComponent<CutCellParameter>(), "TitleCellParameter.json");
+        var parameter = SceneKit.Values(cell.AddComponent<CutCellParameter>(), "TitleCellParameter.json");
         SceneKit.Add<CellParameterProvider>(cell, "rend", cell.AddComponent<Renderer>(), "shader", Shader.Find("Custom/Cell"),
-            "gaussianBlurMaterial", new Material(Shader.Find("Custom/GaussianBlur")));
+            "gaussianBlurMaterial", Material("Custom/GaussianBlur"));
 
         SceneKit.Add<GameInitializer>(SceneKit.Make("GameInitializer"), "inputReceiver", input, "fadeManager", fade,
             "titleMenuUiViewer", viewer, "titleCellColor", new Color(0.35f, 0.4f, 0.5f, 1f), "cellParamter", parameter,
             "sceneLoadController", loader);
     }
 
-    /// <summary>A TextStepDisplay with its Text on one object.</summary>
-    public static TextStepDisplay StepDisplay(string name, Transform parent, float intervalOfChar = 0.1f)
-    {
-        var text = Text(name, parent);
-        return SceneKit.Add<TextStepDisplay>(text.gameObject, "displayText", text, "intervalOfChar", intervalOfChar);
-    }
-
     /// <summary>A selection sign of the initialize check: its label and the Image that fills while it is selected.</summary>
     static UiImageFiller CheckSign(string name, Transform parent, string label)
     {
-        var sign = SceneKit.Make(name, parent);
+        var sign = Filler(name, parent);
         Text(name + "Text", sign.transform, label);
-        return SceneKit.Add<UiImageFiller>(sign, "image", sign.AddComponent<Image>());
-    }
-
-    /// <summary>A component's serialized values read from a data file, as the scene file holds them.</summary>
-    static T Values<T>(T component, string file) where T : Component
-    {
-        JsonUtility.FromJsonOverwrite(File.ReadAllText(Path.Combine(SceneKit.DataFolder, file)), component);
-        return component;
+        return sign;
     }
 }
