@@ -4,6 +4,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -33,17 +34,19 @@ public static class Program
                 Input.PressButton(words[1]);
                 Engine.Step();
                 break;
-            case "axis" when words.Length == 3:
-                Input.SetAxis(words[1], float.Parse(words[2], CultureInfo.InvariantCulture));
+            case "axis" when words.Length == 3 && Number(words[2], out var value):
+                Input.SetAxis(words[1], value);
                 break;
-            case "wait" when words.Length == 2:
-                var frames = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / Engine.FrameStep);
+            case "wait" when words.Length == 2 && Number(words[1], out var seconds):
+                var frames = (int)Math.Round(seconds / Engine.FrameStep);
                 for (int i = 0; i < frames && !Engine.QuitRequested; i++) Engine.Step();
                 break;
             case "show":
                 Engine.Print("[" + Engine.CurrentScene + "]");
                 foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && !string.IsNullOrEmpty(t.text)))
                     Engine.Print(text.gameObject.name + ": " + text.text);
+                break;
+            case "set" when words.Length == 4 && Inspect(words[1], words[2], words[3]):
                 break;
             case "quit":
                 return false;
@@ -53,4 +56,26 @@ public static class Program
         }
         return !Engine.QuitRequested;
     }
+
+    static bool Number(string word, out float value) => float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+
+    /// <summary>
+    /// The inspector's part: sets the serialized field (a number or a bool) of the component that has it on the active
+    /// object of that name, then sends that component OnValidate as the editor does. False when nothing matches.
+    /// </summary>
+    static bool Inspect(string objectName, string fieldName, string text)
+    {
+        var component = UnityEngine.Object.FindObjectsOfType<Component>().FirstOrDefault(c => c.gameObject.name == objectName && IsSerialized(SceneKit.FieldOf(c, fieldName)));
+        var type = component == null ? TypeCode.Empty : Type.GetTypeCode(SceneKit.FieldOf(component, fieldName).FieldType);
+        object value;
+        if (type == TypeCode.Boolean && bool.TryParse(text, out var flag)) value = flag;
+        else if (type >= TypeCode.SByte && type <= TypeCode.Decimal && double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var number))
+            value = Convert.ChangeType(number, type, CultureInfo.InvariantCulture);
+        else return false;
+        SceneKit.Set(component, fieldName, value);
+        Engine.Validate(component);
+        return true;
+    }
+
+    static bool IsSerialized(FieldInfo field) => field != null && (field.IsPublic || field.IsDefined(typeof(SerializeField)));
 }

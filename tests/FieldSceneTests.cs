@@ -75,9 +75,13 @@ public class FieldSceneTests : EngineTest
         Assert.Equal(2, Player.FragmentContainer.Value);
         Assert.Equal(5, Player.ItemContainer.Count(1));
 
-        Run("press Back", "wait 1.2");
+        // a Decision while the event bar goes does not start the talk again
+        Run("press Back", "wait 0.1", "press Decision", "wait 1.5");
         Assert.Null(Shown("ShopList"));
+        Assert.Null(Shown("TalkText"));
         Assert.Equal("▼", Shown("Pointer"));
+        Run("press Decision", "wait 2.5");
+        Assert.Equal("商人「フラグメントと引き換えに品を渡そう」", Shown("TalkText"));
     }
 
     [Fact]
@@ -94,6 +98,13 @@ public class FieldSceneTests : EngineTest
         Assert.Equal(160, Player.parameterData.CurrentHp);
         Assert.Equal(0.8f, Find<Image>("HpGauge").fillAmount, 3);
         Assert.StartsWith("<b>修復剤:2 準備済</b>", Shown("CommandText"));
+
+        // one with none left neither heals nor changes the count
+        Player.ItemContainer.PossessionItems[0].Remove(2);
+        Player.parameterData.CurrentHp = 100;
+        Run("press Decision", "wait 0.3", "press Decision");
+        Assert.Equal(100, Player.parameterData.CurrentHp);
+        Assert.StartsWith("<b>修復剤:0 準備済</b>", Shown("CommandText"));
     }
 
     [Fact]

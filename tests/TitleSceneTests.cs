@@ -159,4 +159,31 @@ public class TitleSceneTests : EngineTest
         Engine.RunSeconds(5);
         Assert.EndsWith("</size>文字を一文字ずつ", Shown("RichStepText"));
     }
+
+    [Fact]
+    public void CheckSceneSetChangesASerializedValueAndSendsOnValidateAsTheInspectorDoes()
+    {
+        Engine.LoadScene("Check");
+        var blur = Find<BlurCalcurator>("BlurCell");
+        float[] Weights() => SceneKit.Get<Material>(blur, "blurMaterial").GetFloatArray("_Weights");
+        object Texture(string property) => SceneKit.Get<Dictionary<int, object>>(SceneKit.Get<Renderer>(blur, "rend").material, "properties")[Shader.PropertyToID(property)];
+
+        Run("set BlurCell blurIntensity 100", "wait 0.1");
+        var weightsFor100 = Weights();
+        Run("set BlurCell blurIntensity 400", "wait 0.1");
+        Assert.Equal(400f, SceneKit.Get<float>(blur, "blurIntensity"));
+        Assert.True(Weights()[0] < weightsFor100[0]);
+        Assert.Equal(1f, Weights()[0] + 2 * Weights().Skip(1).Sum(), 4);
+        Assert.IsType<RenderTexture>(Texture("_MainTex"));
+        Assert.IsType<RenderTexture>(Texture("_EmissionMap"));
+
+        // CellParameterProviderTest reads the cell's values each frame
+        Run("set CheckCell emissionIntensity 2", "wait 0.1");
+        Assert.Equal(2f, SceneKit.Get<Dictionary<int, object>>(Find<Renderer>("CheckCell").sharedMaterial, "properties")[Shader.PropertyToID("_EmissionIntensity")]);
+
+        // a line the Player cannot take is reported, and the program goes on
+        Run("set BlurCell weights 1", "set Nowhere blurIntensity 1", "set CheckCell isPortrait maybe", "axis Horizontal fast", "wait soon");
+        Assert.Equal(new[] { "set BlurCell weights 1", "set Nowhere blurIntensity 1", "set CheckCell isPortrait maybe", "axis Horizontal fast", "wait soon" },
+            lines.Where(l => l.StartsWith("unknown command: ")).Select(l => l["unknown command: ".Length..]));
+    }
 }

@@ -11,8 +11,10 @@ public static partial class Scenes
             "text", "<color=#ff8080>赤い</color>文字と<b>太字</b>、<size=40>大きな</size>文字を一文字ずつ");
 
         var blurCell = SceneKit.Make("BlurCell");
+        var blurRenderer = blurCell.AddComponent<Renderer>();
+        blurRenderer.sharedMaterial = Material("Custom/Cell");
         SceneKit.Add<BlurCalcurator>(blurCell, "cell", Sprite(512, 375), "emissionMap", new Texture2D(512, 375),
-            "blurMaterial", Material("Custom/GaussianBlur"), "rend", blurCell.AddComponent<Renderer>());
+            "blurMaterial", Material("Custom/GaussianBlur"), "rend", blurRenderer);
 
         var cell = SceneKit.Make("CheckCell");
         SceneKit.Set(SceneKit.Values(cell.AddComponent<CutCellParameter>(), "CheckCellParameter.json"),

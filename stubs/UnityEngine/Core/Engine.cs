@@ -70,6 +70,9 @@ namespace UnityEngine
         // Instantiate gives an active copy in the scene.
         public static GameObject CreatePrefab(string name) => new GameObject(name, true);
 
+        /// <summary>What the editor does after a serialized value is changed in the inspector: sends the component OnValidate.</summary>
+        public static void Validate(Component component) => Send(component, "OnValidate");
+
         public static void RunSeconds(float seconds)
         {
             for (int i = (int)Math.Round(seconds * 60f); i > 0; i--) Step();

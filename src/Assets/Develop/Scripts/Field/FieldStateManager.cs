@@ -26,11 +26,12 @@ namespace Field
             });
             eventExecutor.OnEndEvent.Subscribe(_ => state.Value = FieldState.Default);
 
-            // フィールドメニューとショップ　最初のメニューが閉じたら(戻り先がnull)操作に戻る
+            // フィールドから開いたメニュー　最初のメニューが閉じたら(戻り先がnull)操作に戻る　ショップはイベントの終わりで戻る
             menuGenerator.OnGenerateMenu.Subscribe(menu =>
             {
+                var isFieldMenu = state.Value == FieldState.Default;
                 state.Value = FieldState.Menu;
-                menu.OnClose.Where(beforeMenu => beforeMenu == null).Subscribe(_ => state.Value = FieldState.Default);
+                menu.OnClose.Where(beforeMenu => isFieldMenu && beforeMenu == null).Subscribe(_ => state.Value = FieldState.Default);
             });
         }
 

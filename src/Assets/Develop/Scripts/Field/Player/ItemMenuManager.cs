@@ -54,6 +54,7 @@ namespace Field
         {
             if (index == 0)
             {
+                if (itemContainer.PossessionItems[possessionIndex].IsEmpty) return;
                 var heal = SkillEffectGenerator.Generate(TargetItemData(possessionIndex).EffectDatas).First(effect => effect is Heal) as Heal;
                 parameterData.CurrentHp = (int)Mathf.Min(parameterData.MaxHp, parameterData.CurrentHp + parameterData.MaxHp * heal.HealRate);
                 itemContainer.PossessionItems[possessionIndex].Remove(1);
