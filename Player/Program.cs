@@ -65,14 +65,15 @@ public static class Program
     /// </summary>
     static bool Inspect(string objectName, string fieldName, string text)
     {
-        var component = UnityEngine.Object.FindObjectsOfType<Component>().FirstOrDefault(c => c.gameObject.name == objectName && IsSerialized(SceneKit.FieldOf(c, fieldName)));
-        var type = component == null ? TypeCode.Empty : Type.GetTypeCode(SceneKit.FieldOf(component, fieldName).FieldType);
+        var (component, field) = UnityEngine.Object.FindObjectsOfType<Component>().Where(c => c.gameObject.name == objectName)
+            .Select(c => (c, SceneKit.FieldOf(c, fieldName))).FirstOrDefault(pair => IsSerialized(pair.Item2));
+        var type = field == null ? TypeCode.Empty : Type.GetTypeCode(field.FieldType);
         object value;
         if (type == TypeCode.Boolean && bool.TryParse(text, out var flag)) value = flag;
         else if (type >= TypeCode.SByte && type <= TypeCode.Decimal && double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var number))
             value = Convert.ChangeType(number, type, CultureInfo.InvariantCulture);
         else return false;
-        SceneKit.Set(component, fieldName, value);
+        field.SetValue(component, value);
         Engine.Validate(component);
         return true;
     }
