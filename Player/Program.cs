@@ -71,7 +71,10 @@ public static class Program
         object value;
         if (type == TypeCode.Boolean && bool.TryParse(text, out var flag)) value = flag;
         else if (type >= TypeCode.SByte && type <= TypeCode.Decimal && double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var number))
-            value = Convert.ChangeType(number, type, CultureInfo.InvariantCulture);
+        {
+            try { value = Convert.ChangeType(number, type, CultureInfo.InvariantCulture); }
+            catch (OverflowException) { return false; }
+        }
         else return false;
         field.SetValue(component, value);
         Engine.Validate(component);

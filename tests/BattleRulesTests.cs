@@ -83,6 +83,19 @@ public class BattleRulesTests : EngineTest
     }
 
     [Fact]
+    public void HpGauge_HitAgainWhileItMovesEndsAtTheHpLeft()
+    {
+        var hp = new HpEntity(100, 100);
+        var gauge = new HpUiParameter(hp);
+        hp.Damage(20);
+        UnityEngine.Engine.Step();
+        gauge.Update();
+        hp.Damage(20);
+        for (int i = 0; i < 60; i++) { UnityEngine.Engine.Step(); gauge.Update(); }
+        Assert.Equal(0.6f, gauge.FillAmountProperty.Value, 3);
+    }
+
+    [Fact]
     public void Death_IsRaisedWhenHitAtZeroHp()
     {
         var characters = new CharacterSender(new Data { Type = CharacterType.Player }, new Data { Type = CharacterType.Enemy, CurrentHp = 5 }, null);
@@ -321,6 +334,14 @@ public class BattleRulesTests : EngineTest
         Assert.Same(player.Skills[4], Select(1, 0));
         Assert.Same(player.Skills[6], Select(0, -1));
         Assert.Null(Select(0.3f, 0));
+
+        // with no items to choose from, the stick selects nothing
+        var items = new ItemSelector(player, new List<ItemEntity>(), new ActionExecuter());
+        ItemEntity item = null;
+        items.OnChangeSelectTarget.Subscribe(target => item = target?.Origin);
+        items.SetHorizontal(1);
+        for (int i = 0; i < 30; i++) items.Progress();
+        Assert.Null(item);
     }
 
     [Fact]

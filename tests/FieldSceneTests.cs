@@ -155,6 +155,8 @@ public class FieldSceneTests : EngineTest
     {
         NewGame();
         Flags.ProgressFlag("TUTORIAL", 4);
+        Run("set Village id 99999999999");
+        Assert.Contains("unknown command: set Village id 99999999999", lines);
         Walk("Horizontal", 1, 2.5f);
         Engine.RunSeconds(0.2f);
 

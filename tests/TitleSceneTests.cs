@@ -92,6 +92,32 @@ public class TitleSceneTests : EngineTest
     }
 
     [Fact]
+    public void AddedSentencesStepAfterTheShownOnesWithinTheHeadAndFoot()
+    {
+        var display = Scenes.StepDisplay("Step", null, 0.02f);
+        var text = display.GetComponent<Text>();
+        int calls = 0;
+        display.SetUp("一つ目", "[", "]", () => calls++);
+        Engine.RunSeconds(0.5f);
+        Assert.Equal("[一つ目]", text.text);
+        Assert.Equal(1, calls);
+
+        // a finished display is not skipped again, and the new sentence steps with its own length
+        display.Add("二つ目です");
+        Assert.Equal(1, calls);
+        Engine.Step();
+        Engine.Step();
+        Assert.Equal("[一つ目二つ]", text.text);
+
+        display.Skip();
+        Assert.Equal("[一つ目二つ目です]", text.text);
+        display.Add("三つ目", () => calls++);
+        Engine.RunSeconds(0.5f);
+        Assert.Equal("[一つ目二つ目です三つ目]", text.text);
+        Assert.Equal(2, calls);
+    }
+
+    [Fact]
     public void InputTextProviderReplacesTheInputNamesOfTheGadgetInUse()
     {
         GadgetTypeManager.type = InputGadgetType.Controller;
@@ -126,6 +152,13 @@ public class TitleSceneTests : EngineTest
         Assert.Equal("Battle", bgm.FadeOut(0.5f));
         Engine.RunSeconds(0.6f);
         Assert.False(sources[1].isPlaying);
+
+        // a fluctuating track stops fluctuating when it fades out
+        bgm.Play("Field", 0.5f, true);
+        Engine.RunSeconds(0.6f);
+        Assert.Equal("Field", bgm.FadeOut(0.5f));
+        Engine.RunSeconds(0.6f);
+        Assert.False(sources[0].isPlaying);
     }
 
     [Fact]
@@ -135,6 +168,7 @@ public class TitleSceneTests : EngineTest
         var se = SingletonMonoBehaviour<SoundEffectPlayer>.Instance;
         Func<AudioSource> looping = () => se.gameObject.GetComponents<AudioSource>().FirstOrDefault(s => s.isPlaying && s.clip.name == "SelectingSkill");
 
+        se.LoopPlay("SelectingSkill");
         se.LoopPlay("SelectingSkill");
         Engine.RunSeconds(2);
         Assert.True(looping().loop);

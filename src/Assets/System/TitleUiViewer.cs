@@ -34,7 +34,7 @@ public class TitleUiViewer : MonoBehaviour
         var controllerText = inputTextProvider.Provide(InputGadgetType.Controller, type);
         var controllerTextInput = TextPreset.GenerateSizeTag(controllerText, 35);
 
-        gameStartText.text = keyboardInput + " \nを実行してください";
+        gameStartText.text = keyboardInput + " / " + controllerTextInput + " \nを実行してください";
 
         foreach (var item in initializeCheckSign)
         {

@@ -169,7 +169,7 @@ public class BattleUiManager : MonoBehaviour
                     {
                         var icon = axisIcons[i];
 
-                        if (i % 2 == 1)
+                        if (i % 2 == 1 || itemIconParameters[i / 2] == null)
                         {
                             icon.gameObject.SetActive(false);
                         }

@@ -42,9 +42,12 @@ public class TextStepDisplay : AbstractUiColorChanger
         if (!IsDisplayedSentence)
             Skip();
 
-        displayedSentence = stepText;
+        displayedSentence += stepText;
         stepText = sentence;
         this.callback = callback;
+        interval = intervalOfChar * stepText.Length;
+        ViewStop();
+        SetUpRichConvert();
         StartCoroutine(nameof(Display));
     }
     /// <summary>
@@ -54,7 +57,7 @@ public class TextStepDisplay : AbstractUiColorChanger
     {
         callback?.Invoke();
         ViewStop();
-        displayText.text = stepText;
+        displayText.text = TextPreset.ReplaceAllow(headText + displayedSentence + stepText + footText);
     }
 
     /// <summary>
@@ -190,7 +193,7 @@ public class TextStepDisplay : AbstractUiColorChanger
     }
 
 
-    public bool IsDisplayedSentence { get { return stepText == displayText.text; } }
+    public bool IsDisplayedSentence { get { return TextPreset.ReplaceAllow(headText + displayedSentence + stepText + footText) == displayText.text; } }
 
     public override void ColorChange(Color color)
     {

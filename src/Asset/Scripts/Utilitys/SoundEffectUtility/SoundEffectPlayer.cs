@@ -39,6 +39,7 @@ public class SoundEffectPlayer : SingletonMonoBehaviour<SoundEffectPlayer>
 
     public void LoopPlay(string dataKey, float volumeRate = 1f)
     {
+        LoopStop(dataKey);
         var soundData = TargetSoundData(dataKey);
 
         if (soundData == null) return;

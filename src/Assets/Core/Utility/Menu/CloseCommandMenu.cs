@@ -37,6 +37,7 @@ namespace Menu
             {
                 base.Decision();
                 Close();
+                return;
             }
             Pointer.Trans(closeIndex);
         }

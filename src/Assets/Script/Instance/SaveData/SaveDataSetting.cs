@@ -22,16 +22,17 @@ public class SaveDataSetting : AbstractSaveData
     /// <summary>
     /// セーブされた時間を文字列にして獲得する
     /// </summary>
-    public string SavedTime { get { return saveYear.ToString() + saveMonth.ToString() + saveDate.ToString() + saveHour.ToString() + saveMinute.ToString() + saveSecond.ToString(); } }
+    public string SavedTime { get { return saveYear.ToString() + saveMonth.ToString("00") + saveDate.ToString("00") + saveHour.ToString("00") + saveMinute.ToString("00") + saveSecond.ToString("00"); } }
 
     public override string DataToJson()
     {
-        saveYear = System.DateTime.Now.Year;
-        saveMonth = System.DateTime.Now.Month;
-        saveDate = System.DateTime.Now.Day;
-        saveHour = System.DateTime.Now.Hour;
-        saveMinute = System.DateTime.Now.Minute;
-        saveSecond = System.DateTime.Now.Second;
+        var now = System.DateTime.Now;
+        saveYear = now.Year;
+        saveMonth = now.Month;
+        saveDate = now.Day;
+        saveHour = now.Hour;
+        saveMinute = now.Minute;
+        saveSecond = now.Second;
 
         return JsonUtility.ToJson(this);
     }

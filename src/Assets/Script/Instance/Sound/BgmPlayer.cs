@@ -54,6 +54,7 @@ public class BGMPlayer : SingletonMonoBehaviour<BGMPlayer>
 
     public string FadeOut(float fadeTime = 0.1f)
     {
+        StopCoroutine("FluctuationCoroutine");
         playingSource.StopWithFadeOut(fadeTime);
         playingSource = null;
         return currentbBgmKey;
@@ -80,7 +81,7 @@ public class BGMPlayer : SingletonMonoBehaviour<BGMPlayer>
 
             var pan = Mathf.PerlinNoise(hash, 0) * panMax - panMax / 2;
             var volume = Mathf.Clamp(volumeOffset + Mathf.PerlinNoise(hash, 0), 0, 1 - volumeOffset);
-            playingSource.volume = volume;
+            playingSource.volume = volume * (1 - this.volumeOffset);
             playingSource.panStereo = pan;
             yield return null;
             if (hash >= interval) { hash = 0; }

@@ -19,13 +19,13 @@ public class HpUiParameter
 
         playerHp.OnDamage.Subscribe(damageValue =>
         {
-            CurrentfillAmount = Mathf.Max(0, fillAmountProperty.Value - damageValue / (float)playerHp.MaxValue);
+            CurrentfillAmount = Mathf.Max(0, CurrentfillAmount - damageValue / (float)playerHp.MaxValue);
             changeValuePerSecond = damageValue / (float)playerHp.MaxValue / drawSecond;
         });
 
         playerHp.OnHeal.Subscribe(healValue =>
         {
-            CurrentfillAmount = Mathf.Min(1, fillAmountProperty.Value + healValue / (float)playerHp.MaxValue);
+            CurrentfillAmount = Mathf.Min(1, CurrentfillAmount + healValue / (float)playerHp.MaxValue);
             changeValuePerSecond = healValue / (float)playerHp.MaxValue / drawSecond;
         });
     }

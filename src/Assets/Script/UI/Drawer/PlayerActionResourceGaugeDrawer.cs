@@ -35,6 +35,7 @@ public class PlayerActionResourceGaugeDrawer : MonoBehaviour
             {
                 countText.fontStyle = FontStyle.Normal;
                 StopCoroutine(nameof(ViewMaxCount));
+                countText.color = new Color(countText.color.r, countText.color.g, countText.color.b, 1);
             }
 
             countText.text = count.ToString();

@@ -15,7 +15,7 @@ public abstract class AxisSelector<T>
     ReactiveProperty<AxisSelectTarget<T>> CurrentSelectTargetProperty = new ReactiveProperty<AxisSelectTarget<T>>();
     public IObservable<AxisSelectTarget<T>> OnChangeSelectTarget => CurrentSelectTargetProperty;
 
-    AxisSelectTarget<T>[] selectTargets;
+    AxisSelectTarget<T>[] selectTargets = new AxisSelectTarget<T>[0];
     public IReadOnlyList<AxisSelectTarget<T>> SelectTargets => selectTargets;
 
     const float moveIntensity = 8f;

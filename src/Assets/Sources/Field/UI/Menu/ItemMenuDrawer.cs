@@ -111,6 +111,7 @@ namespace Field
         }
         private void InstallPreviewUpdate()
         {
+            if (container.PossessionItems.Count == 0) { return; }
             if (isHealItemSelected)
             {
                 MenuUtility.GeneratePreviewMenuText(installInfoDisplay, InstalledTextWithCommand, HeaderOfInstallIndex.Count + 1);
