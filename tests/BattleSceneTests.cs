@@ -1,5 +1,6 @@
 // The battle job through the Player's own Battle builder and frame loop, started as EncountExecutor starts it,
-// and the cut tracks and graphics it rests on: cut-scene text, camera shake, cell gaussian weights, the slow effect.
+// and the cut tracks and graphics it rests on: cut-scene text, camera shake, particles, cell gaussian blur, para,
+// the slow effect.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,6 +9,7 @@ using Field.Event;
 using UnityEngine;
 using UnityEngine.Playables;
 using UnityEngine.Rendering.PostProcessing;
+using UnityEngine.Timeline;
 using UnityEngine.UI;
 using Xunit;
 
@@ -117,6 +119,19 @@ public class BattleSceneTests : EngineTest
     }
 
     [Fact]
+    public void AnAttackSkillPlaysItsOwnCut()
+    {
+        StartBattle(1);
+        RunUntil("[Sound] SlashHit1");
+        Engine.RunSeconds(1.5f);
+        Run("axis RightTrigger 1", "axis Horizontal -1", "axis Vertical 1", "wait 0.5");
+        Assert.Equal("重斬撃", Shown("SkillName"));
+        Run("press Decision", "axis Horizontal 0", "axis Vertical 0", "axis RightTrigger 0", "wait 0.5");
+        Assert.Equal("自分=>[重斬撃]", Shown("ActionLog"));
+        Assert.Equal("重斬撃", Shown("CutSceneText"));
+    }
+
+    [Fact]
     public void DecisionInTheEnemysParryWindowInterruptsItAndDamagesIt()
     {
         StartBattle(2);
@@ -161,13 +176,45 @@ public class BattleSceneTests : EngineTest
     }
 
     [Fact]
-    public void CellGaussianWeightsOnItsMaterialSumToOne()
+    public void CellGaussianWeightsSumToOneAndItsBuffersFollowTheImagesAspect()
     {
         StartBattle(1);
         Engine.RunSeconds(3);
         var weights = SceneKit.Get<Material>(Find<CellParameterProvider>("EffectCell"), "gaussianBlurMaterial").GetFloatArray("_Weights");
         Assert.Equal(10, weights.Length);
         Assert.Equal(1f, weights[0] + 2 * weights.Skip(1).Sum(), 4);
+
+        Texture Blurred() => (Texture)SceneKit.Get<Dictionary<int, object>>(Find<Renderer>("EffectCell").sharedMaterial, "properties")[Shader.PropertyToID("_MainTex")];
+        Assert.Equal((1024, 750), (Blurred().width, Blurred().height));
+        Run("set EffectCell isPortrait true", "wait 0.1");
+        Assert.Equal((1024, 1500), (Blurred().width, Blurred().height));
+    }
+
+    [Fact]
+    public void ParticleClipWithoutAColourSettingStillPlaysItsParticles()
+    {
+        var particle = SceneKit.Make("Particle", null, false);
+        var system = particle.AddComponent<ParticleSystem>();
+        var controller = SceneKit.Add<ParticleController>(particle, "particles", new[] { system }, "rends", new ParticleSystemRenderer[0],
+            "limitedCurve", new AnimationCurve(new Keyframe(0, 1)));
+        var director = SceneKit.Make("Director").AddComponent<PlayableDirector>();
+        var timeline = ScriptableObject.CreateInstance<TimelineAsset>();
+        var track = timeline.CreateTrack<ParticleEffectTrack>();
+        director.SetGenericBinding(track, controller);
+        track.CreateClip<ParticleEffectAsset>().duration = 1;
+        director.Play(timeline);
+        Engine.RunSeconds(0.5f);
+        Assert.InRange(system.time, 0.4f, 0.5f);
+    }
+
+    [Fact]
+    public void ParaKeepsItsShapeWhenItsBlendChanges()
+    {
+        StartBattle(1);
+        Run("wait 0.1", "set Para shapeType 1", "wait 0.1", "set Para blendType 1", "wait 0.1");
+        var material = Find<Renderer>("Para").sharedMaterial;
+        Assert.Equal("Custom/ParaMultiply", material.name);
+        Assert.True(material.IsKeywordEnabled("_TYPE_LINEAR"));
     }
 
     [Fact]

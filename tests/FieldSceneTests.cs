@@ -1,9 +1,11 @@
 // The field's jobs through the Player's Field builder and the frame loop, as the program runs them: talking to the
-// elder, the shop, the menu's heal item and skills, saving and continuing, meeting an enemy and coming back victorious.
+// elder, the monument's cut scene, the shop, the menu's heal item and skills, saving and continuing, meeting an enemy
+// and coming back victorious.
 using System.Linq;
 using Field;
 using Field.Event;
 using UnityEngine;
+using UnityEngine.Rendering.PostProcessing;
 using UnityEngine.UI;
 using Xunit;
 
@@ -58,6 +60,18 @@ public class FieldSceneTests : EngineTest
         Assert.True(FlagUtility.IsUsableItem && FlagUtility.IsEncountedInada);
         Assert.Equal(new[] { 1 }, Player.collectedDataIds);
         Assert.Equal(12, Player.FragmentContainer.Value);
+    }
+
+    [Fact]
+    public void TheMonumentsCutScenePlaysItsCutsAndLeavesOneQuickVolume()
+    {
+        NewGame();
+        Walk("Horizontal", -1, 0.4f);
+        Run("press Decision", "wait 4.7");
+        Assert.Equal("――機械が来る前の、村の記憶が流れ込んでくる", Shown("CutSceneText"));
+        Run("wait 3");
+        Assert.Equal("石碑の記録を読み取ったわ", Shown("TalkText"));
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<PostProcessVolume>(), volume => volume.name == "Quick Volume");
     }
 
     [Fact]

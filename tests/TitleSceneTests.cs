@@ -1,5 +1,5 @@
 // The title job through the Player's own Title builder and frame loop, and the rules it rests on:
-// rich-text stepping, input names in sentences, BGM cross-fade and looping sound effects.
+// its cell, rich-text stepping, input names in sentences, BGM cross-fade and looping sound effects.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -56,6 +56,14 @@ public class TitleSceneTests : EngineTest
         Program.Execute("press Decision");
         Engine.RunSeconds(0.6f);
         Assert.True(Engine.QuitRequested);
+    }
+
+    [Fact]
+    public void TitleCellWithoutItsSpriteIsHiddenWhenAGaussianBlurIsSet()
+    {
+        Engine.LoadScene("Title");
+        Run("wait 1", "set TitleCell gaussianBlurIntensity 100", "wait 0.1");
+        Assert.False(Find<Renderer>("TitleCell").enabled);
     }
 
     [Fact]

@@ -113,6 +113,8 @@ public class ParaController : MonoBehaviour
         ResetCurrentMat();
 
         rend.sharedMaterial = currentMat;
+        ChangeShapeType();
+        rend.sharedMaterial.SetColor("_Color", color);
     }
 
     private void ResetCurrentMat()

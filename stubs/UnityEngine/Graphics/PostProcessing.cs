@@ -1,5 +1,6 @@
 // Stand-in for Unity's post-processing stack v2 (UnityEngine.Rendering.PostProcessing): volumes, profiles,
-// effect settings with override parameters, and PostProcessManager.QuickVolume. Values are kept; nothing is rendered.
+// effect settings with override parameters, PostProcessManager.QuickVolume and RuntimeUtilities.DestroyVolume.
+// Values are kept; nothing is rendered.
 using System.Collections.Generic;
 
 namespace UnityEngine.Rendering.PostProcessing
@@ -43,6 +44,21 @@ namespace UnityEngine.Rendering.PostProcessing
             volume.profile = ScriptableObject.CreateInstance<PostProcessProfile>();
             volume.profile.settings.AddRange(settings);
             return volume;
+        }
+    }
+
+    public static class RuntimeUtilities
+    {
+        /// <summary>Destroys the volume (its object too when asked) and, when asked, its profile with the profile's settings.</summary>
+        public static void DestroyVolume(PostProcessVolume volume, bool destroyProfile, bool destroyGameObject = false)
+        {
+            if (volume == null) return;
+            if (destroyProfile)
+            {
+                foreach (var effect in volume.profile.settings) Object.Destroy(effect);
+                Object.Destroy(volume.profile);
+            }
+            Object.Destroy(destroyGameObject ? volume.gameObject : volume);
         }
     }
 }

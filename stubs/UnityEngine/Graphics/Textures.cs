@@ -41,6 +41,9 @@ namespace UnityEngine
             this.format = format;
         }
 
+        /// <summary>Frees the texture's memory; nothing is held here.</summary>
+        public void Release() { }
+
         /// <summary>A released temporary of the same size and the default format if there is one, else a new texture.</summary>
         public static RenderTexture GetTemporary(int width, int height)
         {

@@ -68,6 +68,7 @@ public class FadeManager : MonoBehaviour
         FadePanelAlpha = 1.0f;
         this.methodAfterFade = methodAfterFade;
         fadeState = FadeState.FadeIn;
+        StopCoroutine("Fade");
         StartCoroutine("Fade");
     }
 
@@ -77,6 +78,7 @@ public class FadeManager : MonoBehaviour
         FadePanelAlpha = 0f;
         this.methodAfterFade = methodAfterFade;
         fadeState = FadeState.FadeOut;
+        StopCoroutine("Fade");
         StartCoroutine("Fade");
     }
 }

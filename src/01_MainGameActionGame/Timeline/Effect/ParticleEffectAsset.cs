@@ -12,11 +12,11 @@ public class ParticleEffectAsset : PlayableAsset
     {
         var playable = ScriptPlayable<ParticleEffectBehaviour>.Create(graph);
         var behavior = playable.GetBehaviour();
+        behavior.Multiply = multiply;
         if (colorSetting != null)
         {
             behavior.MainColor = colorSetting.OverColor;
             behavior.EmissionColor = colorSetting.EmissionColor;
-            behavior.Multiply = multiply;
         }
 
         return playable;

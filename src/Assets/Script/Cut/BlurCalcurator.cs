@@ -138,6 +138,16 @@ public class BlurCalcurator : MonoBehaviour
         isInitialized = true;
     }
 
+    private void OnDestroy()
+    {
+        if (!isInitialized) return;
+
+        rt1.Release();
+        rt2.Release();
+        rt3.Release();
+        rt4.Release();
+    }
+
     /// <summary>
     /// 重みの更新
     /// </summary>

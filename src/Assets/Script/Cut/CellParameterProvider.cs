@@ -313,13 +313,13 @@ public class CellParameterProvider : MonoBehaviour
             beforeEmissionMap = parameter.EmissionMap;
         }
 
-        if (IsExecutableGaussianBlur && sprite.texture.width <= textureWidth * 2)
+        if (IsExecutableGaussianBlur && sprite != null && sprite.texture.width <= textureWidth * 2)
         {
             RenderTexture mainTextureBuffer1 = parameter.IsPortrait ? 
-                this.mainTextureBuffer1 : this.portraitMainTextureBuffer1;
-            RenderTexture mainTextureBuffer2 = parameter.IsPortrait ? this.mainTextureBuffer2 : this.portraitMainTextureBuffer2;
-            RenderTexture emissionMapBuffer1 = parameter.IsPortrait ? this.emissionMapBuffer1 : this.portraitEmissionMapBuffer1;
-            RenderTexture emissionMapBuffer2 = parameter.IsPortrait ? this.emissionMapBuffer2 : this.portraitEmissionMapBuffer2;
+                this.portraitMainTextureBuffer1 : this.mainTextureBuffer1;
+            RenderTexture mainTextureBuffer2 = parameter.IsPortrait ? this.portraitMainTextureBuffer2 : this.mainTextureBuffer2;
+            RenderTexture emissionMapBuffer1 = parameter.IsPortrait ? this.portraitEmissionMapBuffer1 : this.emissionMapBuffer1;
+            RenderTexture emissionMapBuffer2 = parameter.IsPortrait ? this.portraitEmissionMapBuffer2 : this.emissionMapBuffer2;
             
             rend.enabled = true;
 

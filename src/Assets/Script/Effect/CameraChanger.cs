@@ -8,6 +8,8 @@ public class CameraChanger
 
     public PostProcessVolume PostProcessVolume { get; private set; }
 
+    private PostProcessVolume quickVolume;
+
     public CameraChanger(PostProcessVolume postProcessVolume)
     {
         PostProcessVolume = postProcessVolume;
@@ -17,7 +19,8 @@ public class CameraChanger
     {
         MotionBlur motion = ScriptableObject.CreateInstance<MotionBlur>();
         motion.enabled.Override(false);
-        PostProcessManager.instance.QuickVolume(LayerMask.NameToLayer("PostProcess"), 1, motion);
+        RuntimeUtilities.DestroyVolume(quickVolume, true, true);
+        quickVolume = PostProcessManager.instance.QuickVolume(LayerMask.NameToLayer("PostProcess"), 1, motion);
 
         if (currentCameraController != null)
         {

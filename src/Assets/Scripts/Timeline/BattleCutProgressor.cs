@@ -49,7 +49,7 @@ public class BattleCutProgressor : MonoBehaviour
     {
         get
         {
-            if (backGroundRend.gameObject == null)
+            if (backGroundRend == null)
             {
                 return true;
             }

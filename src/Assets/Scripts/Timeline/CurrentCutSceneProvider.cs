@@ -181,7 +181,7 @@ public class CurrentCutSceneProvider
             beforeActionSceneData = sceneData;
         }
 
-        if (effects.Any(effect => effect.Type == SkillEffectType.Attack))
+        if (effects.Any(effect => effect.Type == SkillEffectType.Attack) && sceneData == null)
         {
             sceneData = sceneSetting.PlayerNormalAttackScenes.Random();
         }

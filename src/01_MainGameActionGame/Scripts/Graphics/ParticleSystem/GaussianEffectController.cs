@@ -6,7 +6,7 @@ public class GaussianEffectController : MonoBehaviour
     [SerializeField] private Renderer rend;
     [SerializeField] private MaskMode currentMaskMode;
 
-    private MaskMode beforeMaskMode;
+    private MaskMode beforeMaskMode = MaskMode.Invalid;
 
     [SerializeField, Range(1.0f, 100.0f)] private float blurIntensity = 1.0f;
     [SerializeField] private Vector2 blurCenterOffset = new Vector2(0.5f, 0.5f);
