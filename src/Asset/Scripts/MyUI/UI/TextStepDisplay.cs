@@ -57,7 +57,7 @@ public class TextStepDisplay : AbstractUiColorChanger
     {
         callback?.Invoke();
         ViewStop();
-        displayText.text = TextPreset.ReplaceAllow(headText + displayedSentence + stepText + footText);
+        displayText.text = AllText;
     }
 
     /// <summary>
@@ -91,7 +91,7 @@ public class TextStepDisplay : AbstractUiColorChanger
             yield return null;
         }
 
-        displayText.text = TextPreset.ReplaceAllow(headText + displayedSentence + stepText + footText);
+        displayText.text = AllText;
         callback?.Invoke();
     }
 
@@ -193,7 +193,12 @@ public class TextStepDisplay : AbstractUiColorChanger
     }
 
 
-    public bool IsDisplayedSentence { get { return TextPreset.ReplaceAllow(headText + displayedSentence + stepText + footText) == displayText.text; } }
+    /// <summary>
+    /// 全ての文字を表示したときのテキスト
+    /// </summary>
+    string AllText => TextPreset.ReplaceAllow(headText + displayedSentence + stepText + footText);
+
+    public bool IsDisplayedSentence { get { return AllText == displayText.text; } }
 
     public override void ColorChange(Color color)
     {
