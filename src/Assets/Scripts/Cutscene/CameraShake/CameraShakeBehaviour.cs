@@ -13,8 +13,7 @@ public class CameraShakeBehaviour : PlayableBehaviour
     {
         if (battleRenderEffect == null)
         {
-            var instance = playerData as CameraController;
-            battleRenderEffect = instance;
+            battleRenderEffect = playerData as CameraController;
             initialiPos = battleRenderEffect.transform.position;
         }
 
