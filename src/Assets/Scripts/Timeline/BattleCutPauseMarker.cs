@@ -19,7 +19,7 @@ public class BattleCutPauseMarker : Marker, INotification
     {
         get
         {
-            if (property == (PropertyName)(string)null)
+            if (property == null)
             {
                 property = new PropertyName((UnityEngine.Random.Range(float.MinValue, float.MaxValue)).ToString());
             }
