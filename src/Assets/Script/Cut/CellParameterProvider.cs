@@ -284,7 +284,7 @@ public class CellParameterProvider : MonoBehaviour
         float xScale = parameter.XScale;
         
         // 絵柄画像の比率から拡大するサイズを算出
-        float rate = (float)parameter.CellSprite.texture.height / (float)parameter.CellSprite.texture.width;
+        float rate = (float)parameter.CellSprite.texture.height / parameter.CellSprite.texture.width;
         float yScale = xScale * rate;
 
         transform.localScale = new Vector3(xScale, yScale, 1);

@@ -14,7 +14,7 @@ public class HpUiParameter
 
     public HpUiParameter(HpEntity playerHp)
     {
-        fillAmountProperty.Value = (float)playerHp.Value / (float)playerHp.MaxValue;
+        fillAmountProperty.Value = (float)playerHp.Value / playerHp.MaxValue;
         CurrentfillAmount = fillAmountProperty.Value;
 
         playerHp.OnDamage.Subscribe(damageValue =>
