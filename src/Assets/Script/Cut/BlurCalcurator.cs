@@ -154,12 +154,12 @@ public class BlurCalcurator : MonoBehaviour
     private void UpdateWeights()
     {
         float sum = 0;
-        float count = blurIntensity * blurIntensity * 0.001f;
+        float dispersion = blurIntensity * blurIntensity * 0.001f;
 
         for (int i = 0; i < weights.Length; i++)
         {
             float x = i * 2;
-            float w = Mathf.Exp(-0.5f * (x * x) / count);
+            float w = Mathf.Exp(-0.5f * (x * x) / dispersion);
 
             weights[i] = w;
 

@@ -370,12 +370,12 @@ public class CellParameterProvider : MonoBehaviour
         if(!IsChangedBlurGaussianParameter) return;
         
         float sum = 0;
-        float count = parameter.GaussianBlurIntensity * parameter.GaussianBlurIntensity * 0.001f;
+        float dispersion = parameter.GaussianBlurIntensity * parameter.GaussianBlurIntensity * 0.001f;
 
         for (int i = 0; i < weights.Length; i++)
         {
             float x = i * 2;
-            float w = Mathf.Exp(-0.5f * (x * x) / count);
+            float w = Mathf.Exp(-0.5f * (x * x) / dispersion);
 
             weights[i] = w;
 
