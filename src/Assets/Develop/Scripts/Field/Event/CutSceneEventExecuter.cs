@@ -59,9 +59,9 @@ namespace Field.Event
             {
                 gauss.ResetParameter();
             }
-            foreach (var gauss in paras)
+            foreach (var para in paras)
             {
-                gauss.ResetParameter();
+                para.ResetParameter();
             }
             currentCutSceneData = data;
             StartCoroutine("CutSceneSetUp");
@@ -81,16 +81,14 @@ namespace Field.Event
             var cutScene = currentCutSceneData.CutScenes[currentCutIndex];
             director.playableAsset = cutScene;
 
-            var bindings = cutScene.outputs;
             var gameObjects = new List<GameObject>();
-            foreach (var binding in bindings)
+            foreach (var binding in cutScene.outputs)
             {
                 var outputBinding = director.GetGenericBinding(binding.sourceObject);
                 if (binding.outputTargetType == typeof(Animator))
                 {
                     var animator = (Animator)outputBinding;
-                    var gameObject = animator.gameObject;
-                    gameObjects.Add(gameObject);
+                    gameObjects.Add(animator.gameObject);
                 }
             }
             foreach (var controller in cellControllers)
@@ -118,9 +116,9 @@ namespace Field.Event
             {
                 gauss.ResetParameter();
             }
-            foreach (var gauss in paras)
+            foreach (var para in paras)
             {
-                gauss.ResetParameter();
+                para.ResetParameter();
             }
             cutSceneCamera.EffectReset();
         }
