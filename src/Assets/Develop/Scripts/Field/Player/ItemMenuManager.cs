@@ -35,7 +35,6 @@ namespace Field
 
         private void StartToItemCommand(int possessionIndex)
         {
-            var item = itemContainer.PossessionItems[possessionIndex];
             bool isHealItem = SkillEffectGenerator.IsContainTargetEffect(SkillEffectType.Heal,TargetItemData(possessionIndex).EffectDatas);
             var closableMenu = menuGenerator.GenerateAllClosableMenu(1, isHealItem ? 5 : 4, (index) => {
                 if (isHealItem)
@@ -68,8 +67,7 @@ namespace Field
         private MasterItemData TargetItemData(int possessionIndex)
         {
             ItemInfo itemInfo = itemContainer.PossessionItems[possessionIndex];
-            MasterItemData itemData = itemDatabaseReader.Read(itemInfo.Id);
-            return itemData;
+            return itemDatabaseReader.Read(itemInfo.Id);
         }
     }
 }
