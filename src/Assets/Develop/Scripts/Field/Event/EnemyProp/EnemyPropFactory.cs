@@ -15,10 +15,10 @@ namespace Field.Event
         public EnemyPropController Create(EnemySpawner spawner)
         {
             var prop = Instantiate(prefab);
-            var parameters = new EnemyPropParameter(usedPropId, spawner.TargetEnemyId, spawner.SpawnPos);
+            var parameter = new EnemyPropParameter(usedPropId, spawner.TargetEnemyId, spawner.SpawnPos);
             usedPropId++;
-            PropParameters.Add(parameters);
-            prop.Initialize(parameters);
+            PropParameters.Add(parameter);
+            prop.Initialize(parameter);
             return prop;
         }
 
