@@ -24,16 +24,16 @@ namespace Field
                 accesiblePointerViewer.CanViewPointer = state == FieldState.Default;
             });
 
-            MainCommandDisplay g = new MainCommandDisplay(commandInfoDisplay, infoDataDisplay, pageText);
+            MainCommandDisplay commandDisplay = new MainCommandDisplay(commandInfoDisplay, infoDataDisplay, pageText);
 
             // フィールドメニューのデータ保持クラスの初期化
             initMenuDrawer.Init(itemMenuDrawer, skillMenuDrawer, collectMenuDrawer, applicationMenuDrawer, settingMenuDrawer, playerFieldData);
-            itemMenuDrawer.Init(playerFieldData.ItemContainer, g);
-            skillMenuDrawer.Init(playerFieldData.SkillContainer, g);
-            collectMenuDrawer.Init(playerFieldData.collectedDataIds, g);
-            applicationMenuDrawer.Init(g);
+            itemMenuDrawer.Init(playerFieldData.ItemContainer, commandDisplay);
+            skillMenuDrawer.Init(playerFieldData.SkillContainer, commandDisplay);
+            collectMenuDrawer.Init(playerFieldData.collectedDataIds, commandDisplay);
+            applicationMenuDrawer.Init(commandDisplay);
             shopMenuDrawer.Init(playerFieldData.FragmentContainer, playerFieldData.ItemContainer);
-            settingMenuDrawer.Init(g);
+            settingMenuDrawer.Init(commandDisplay);
 
             menuDrawerPerType.Add(MenuType.Init, initMenuDrawer);
             menuDrawerPerType.Add(MenuType.Item, itemMenuDrawer);
