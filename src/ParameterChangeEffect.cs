@@ -1,6 +1,6 @@
 public class ParameterChangeEffect : IStateEffect
 {
-    public StateEffectType StateEffectType => global::StateEffectType.ChangeParameter;
+    public StateEffectType StateEffectType => StateEffectType.ChangeParameter;
     public ParameterType TargetParameterType { get; private set; }
     public StateEffectTimer Timer { get; private set; }
 
