@@ -15,7 +15,7 @@ public class ActionStateObserver
                 return false;
             }
 
-            if (CurrentActorType == default(CharacterType))
+            if (CurrentActorType == CharacterType.Player)
             {
                 return false;
             }
