@@ -29,8 +29,7 @@ public class ParameterChange : ISkillEffect
             if (intensity > 0) intensityText = "Up";
             else intensityText = "Down"; 
 
-            string itemEffect = "To" + targetText + " " + intensityText + " " + targetParameterType.ToString() + " " + intensity + " " + interval + "s"; 
-            return itemEffect;
+            return "To" + targetText + " " + intensityText + " " + targetParameterType.ToString() + " " + intensity + " " + interval + "s"; 
         }
     }
 
