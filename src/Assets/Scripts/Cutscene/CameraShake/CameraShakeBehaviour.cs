@@ -3,7 +3,7 @@ using UnityEngine.Playables;
 
 public class CameraShakeBehaviour : PlayableBehaviour
 {
-    private CameraController battleRenderEffect;
+    private CameraController cameraController;
 
     public float intensity;
 
@@ -11,22 +11,22 @@ public class CameraShakeBehaviour : PlayableBehaviour
 
     public override void ProcessFrame(Playable playable, FrameData info, object playerData)
     {
-        if (battleRenderEffect == null)
+        if (cameraController == null)
         {
-            battleRenderEffect = playerData as CameraController;
-            initialiPos = battleRenderEffect.transform.position;
+            cameraController = playerData as CameraController;
+            initialiPos = cameraController.transform.position;
         }
 
         var x = Random.Range(-1f, 1f) * intensity;
         var y = Random.Range(-1f, 1f) * intensity;
         
-        battleRenderEffect.additionalPos = new Vector3(x, y, 0);
+        cameraController.additionalPos = new Vector3(x, y, 0);
     }
 
     public override void OnBehaviourPause(Playable playable, FrameData info)
     {
-        if (battleRenderEffect == null) return;
-        battleRenderEffect.additionalPos = Vector3.zero;
-        battleRenderEffect.transform.position = initialiPos;
+        if (cameraController == null) return;
+        cameraController.additionalPos = Vector3.zero;
+        cameraController.transform.position = initialiPos;
     }
 }
