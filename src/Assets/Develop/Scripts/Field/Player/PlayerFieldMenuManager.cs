@@ -45,7 +45,7 @@ namespace Field
 
         public void InitialOpen()
         {
-            initMenu = menuGenerator.GenerateCloseByCancelMenu(1, 5, (index) => { initMenuActionPerType[MenuUtility.InitMenuOrder[index]]?.Invoke(); }, Select);
+            initMenu = menuGenerator.GenerateCloseByCancelMenu(1, MenuUtility.InitMenuOrder.Count, (index) => { initMenuActionPerType[MenuUtility.InitMenuOrder[index]]?.Invoke(); }, Select);
             CurrentMenu = initMenu;
             menuOpenSubject.OnNext(MenuType.Init);
         }
